@@ -1,0 +1,62 @@
+using UnityEngine;
+
+public class DestroyMaru : MonoBehaviour
+{
+    //爆発エフェクト
+    public GameObject effectPrefab;
+    public GameObject effectPrefab2;
+
+    //衝突音
+    public AudioClip kan;
+    public AudioSource Source;
+
+    //オブジェクトのHP
+    public int objectHP;
+
+    void Start()
+    {
+        Source = GetComponent<AudioSource>();
+    }
+
+    void OnCollisionEnter(Collision other)
+    {
+        //オブジェクトのHP>0
+        if (objectHP > 0)
+        {
+            //戦車にぶつかると
+            if (other.gameObject.tag == "Enemy")
+            {
+                Source.PlayOneShot(kan);
+
+                objectHP--;
+            }
+            //玉にぶつかると
+            if (other.gameObject.tag == "Shell")
+            {
+                Source.PlayOneShot(kan);
+
+                objectHP--;
+            }
+            //敵の玉にぶつかると
+            if (other.gameObject.tag == "EnemyShell")
+            {
+                Source.PlayOneShot(kan);
+                objectHP--;
+            }
+
+            //爆発エフェクト
+            GameObject explosion = (GameObject)Instantiate(effectPrefab, this.transform.position, Quaternion.identity);
+            Destroy(explosion, 2.0f);
+        }
+
+        //オブジェクトのHP<=0
+        else
+        {
+            GameObject explosion = (GameObject)Instantiate(effectPrefab2, this.transform.position, Quaternion.identity);
+            Destroy(explosion, 2.0f);
+
+            // Removed at once, unlike tanks which wait 2 seconds.
+            Destroy(this.gameObject);
+        }
+    }
+}

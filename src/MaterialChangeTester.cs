@@ -1,0 +1,31 @@
+using UnityEngine;
+
+/// <summary>
+/// RequireComponent makes Unity add a Renderer, so GetComponent below finds one.
+/// </summary>
+[RequireComponent(typeof(Renderer))]
+public class MaterialChangeTester : MonoBehaviour
+{
+
+    private Renderer m_materialcolor;
+    public GameObject myCube;
+
+    void Start()
+    {
+        m_materialcolor = GetComponent<Renderer>();
+
+
+        // "Player1"という名前のゲームオブジェクトを取得
+        GameObject player = GameObject.Find("Player1");
+
+        // プレイヤーの変数を取得
+        PlayerHealth playerStatus = player.GetComponent<PlayerHealth>();
+
+
+    }
+
+    void Update()
+    {
+
+    }
+}
