@@ -24,7 +24,7 @@ public class AndroidVersionCheck : MonoBehaviour
     private AndroidJavaObject GetPackageInfo()
     {
         // The class named here must expose a static currentActivity field.
-        AndroidJavaClass mainActicityClass = new AndroidJavaClass("com.obreno.tank190117");
+        AndroidJavaClass mainActicityClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         AndroidJavaObject currentActivity = mainActicityClass.GetStatic<AndroidJavaObject>("currentActivity");
         AndroidJavaObject context = currentActivity.Call<AndroidJavaObject>("getApplicationContext");
         AndroidJavaObject packageManager = context.Call<AndroidJavaObject>("getPackageManager");

@@ -8,7 +8,7 @@ using UnityEngine.UI;
 /// Same tank setup as PlayerController_180526, with wider input limits, direction-aware vibration
 /// strength and an engine sound.
 /// </summary>
-public class PlayerController_180824 : MonoBehaviour
+public class PlayerController : MonoBehaviour
 {
     public Transform turret; // 本体が持っている回転させたいタレットを登録する
 
