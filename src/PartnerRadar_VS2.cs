@@ -11,6 +11,7 @@ public class PartnerRadar_VS2 : MonoBehaviour
     {
         if (other.CompareTag("Enemy"))
         {
+            target = other.gameObject;
             transform.root.LookAt(target.transform.position);
         }
     }

@@ -15,18 +15,19 @@ public class WinLabel : MonoBehaviour
     {
         winnerLabel1.SetActive(false);
         winnerLabel2.SetActive(false);
-
-        PlayerHealth_VS player1_VS = Player1_VS.GetComponent<PlayerHealth_VS>();
-        // Both flags are read once here. Update only looks at these copies.
-        Player1_SetActive = player1_VS.Player1_SetActive;
-
-        PlayerHealth_VS2 player2_VS = Player2_VS.GetComponent<PlayerHealth_VS2>();
-        Player2_SetActive = player2_VS.Player2_SetActive;
     }
 
     // Update is called once per frame
     void Update()
     {
+        // The flags are read every frame, after every Start has run, so a death at any time
+        // shows its label.
+        PlayerHealth_VS player1_VS = Player1_VS.GetComponent<PlayerHealth_VS>();
+        Player1_SetActive = player1_VS.Player1_SetActive;
+
+        PlayerHealth_VS2 player2_VS = Player2_VS.GetComponent<PlayerHealth_VS2>();
+        Player2_SetActive = player2_VS.Player2_SetActive;
+
         // A label turns on once its flag is false and is never turned off here.
         if(Player1_SetActive == false)
         {
