@@ -1,4 +1,3 @@
-using System.Linq;
 using StandIn;
 using UnityEngine;
 using UnityEngine.AI;
