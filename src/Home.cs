@@ -38,7 +38,7 @@ public class Home : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        // The extra-stage button starts disabled; nothing in this script enables it again.
+        // The extra-stage button starts disabled until 30 clears open it below.
         Extra_Stage.enabled = false;
         New_Text.SetActive(false);
         // 砲弾のプレハブをゲームオブジェクトに取得
@@ -59,6 +59,13 @@ public class Home : MonoBehaviour
         CLEARNoKey = "CLEARNo";
         //CLEARNoの数をCLEARNoKeyに入れる 
         CLEARNo = PlayerPrefs.GetInt(CLEARNoKey, 0);
+
+        // The extra stages open after the 30 normal stages.
+        if (CLEARNo >= 30)
+        {
+            Extra_Stage.enabled = true;
+            Extra_Lock.SetActive(false);
+        }
 
 
         //CLEAR数に応じて5以上なら武器をRapidに変更
