@@ -199,42 +199,42 @@ public class Plans : MonoBehaviour
 
         // Each extra stage turns on one or two sceneries. EX_STAGE then picks which title class
         // supplies the level, which scene to load and which screen to return to.
-        if(Title_EX.getScene() == "EX-1" || Title.getScene() == "EX-7" || Title.getScene() == "EX-8") {
+        if(Title_EX.getScene() == "EX-1" || Title_EX.getScene() == "EX-7" || Title_EX.getScene() == "EX-8") {
             D_Scene.SetActive(true);
             D_Plane.SetActive(true);
 
             EX_STAGE = true;
         }
 
-        if(Title_EX.getScene() == "EX-2" || Title.getScene() == "EX-9" || Title.getScene() == "EX-8") {
+        if(Title_EX.getScene() == "EX-2" || Title_EX.getScene() == "EX-9" || Title_EX.getScene() == "EX-8") {
             I_Scene.SetActive(true);
             I_Plane.SetActive(true);
 
             EX_STAGE = true;
         }
 
-        if(Title_EX.getScene() == "EX-3" || Title.getScene() == "EX-10" || Title.getScene() == "EX-11") {
+        if(Title_EX.getScene() == "EX-3" || Title_EX.getScene() == "EX-10" || Title_EX.getScene() == "EX-11") {
             B_Scene.SetActive(true);
             B_Plane.SetActive(true);
 
             EX_STAGE = true;
         }
 
-        if(Title_EX.getScene() == "EX-4" || Title.getScene() == "EX-7" || Title.getScene() == "EX-12") {
+        if(Title_EX.getScene() == "EX-4" || Title_EX.getScene() == "EX-7" || Title_EX.getScene() == "EX-12") {
             M_Scene.SetActive(true);
             M_Plane.SetActive(true);
 
             EX_STAGE = true;
         }
 
-        if(Title_EX.getScene() == "EX-5" || Title.getScene() == "EX-9" || Title.getScene() == "EX-10") {
+        if(Title_EX.getScene() == "EX-5" || Title_EX.getScene() == "EX-9" || Title_EX.getScene() == "EX-10") {
             C_Scene.SetActive(true);
             C_Plane.SetActive(true);
 
             EX_STAGE = true;
         }
 
-        if(Title_EX.getScene() == "EX-6" || Title.getScene() == "EX-11" || Title.getScene() == "EX-12") {
+        if(Title_EX.getScene() == "EX-6" || Title_EX.getScene() == "EX-11" || Title_EX.getScene() == "EX-12") {
             T_Scene.SetActive(true);
             T_Plane.SetActive(true);
 
