@@ -69,6 +69,8 @@ public class Title : MonoBehaviour
         // Scene, Stage_No and the preview shown at start must agree. Every stage button hides
         // Stage_Image[Stage_No] before showing its own, so a mismatch leaves two previews visible.
         Scene = "D-1";
+        // The extra-stage choice is cleared, so PLANS does not take it for this one.
+        Title_EX.Scene = null;
         Stage_No = 0;
         EF_Storm.SetActive(false);
         EF_Snow.SetActive(false);

@@ -63,6 +63,8 @@ public class Title_EX : MonoBehaviour
         star.sprite = Level_Star.GetComponent<Image>().sprite;
 
         Scene = "EX-1";
+        // The normal-stage choice is cleared, so PLANS does not add its scenery.
+        Title.Scene = null;
         // Starts at 30 so that the first button press hides Stage_Image[0], the preview for EX-1.
         Stage_No = 30;
         EF_Storm.SetActive(false);
