@@ -104,7 +104,7 @@ public class Plans_VS : MonoBehaviour
         Scene TimeStage = SceneManager.GetSceneByName("VS");
         // The computer partners' shells are drawn at random once per Start. Pressing a button does
         // not redraw them.
-        int R = Random.Range(0, 4);
+        int R = Random.Range(0, 5);
         if (R == 0)
         {
             Partner1_Shell = N_Shell1;
@@ -125,7 +125,7 @@ public class Plans_VS : MonoBehaviour
         {
             Partner1_Shell = M_Shell1;
         }
-        int R2 = Random.Range(0, 4);
+        int R2 = Random.Range(0, 5);
         if (R2 == 0)
         {
             Partner2_Shell = N_Shell2;
