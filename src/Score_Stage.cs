@@ -96,6 +96,7 @@ public class Score_Stage : MonoBehaviour
         }
         else if (Level == 3)
         {
+            Nextscore = 120000;
             if (Level_P == 2)
             {
                 Panel_L2.SetActive(true);
@@ -106,7 +107,6 @@ public class Score_Stage : MonoBehaviour
         }
         else
         {
-            Nextscore = 120000;
             if (Level_P == 3)
             {
                 Source.PlayOneShot(pon);
@@ -125,7 +125,7 @@ public class Score_Stage : MonoBehaviour
         NextScoreLabel.SetActive(true);
         TotalScoreLabel.SetActive(true);
         HighScoreLabel.SetActive(true);
-        if (Level==3)
+        if (Level==4)
         {
             NextscoreText.text = "Nothing";
             }
