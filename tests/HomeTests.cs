@@ -67,6 +67,17 @@ public class HomeTests
         Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == scene, 2f));
     }
 
+    [Theory]
+    [InlineData(29, false)]
+    [InlineData(30, true)]
+    public void ThirtyClearsOpenTheExtraStage(int clears, bool open)
+    {
+        Home home = Open(clears);
+
+        Assert.Equal(open, home.Extra_Stage.enabled);
+        Assert.Equal(!open, home.Extra_Lock.activeSelf);
+    }
+
     [Fact]
     public void ResetErasesTheSavedData()
     {
