@@ -29,6 +29,7 @@ public class LoadoutTests
             var canvas = Go("Canvas");
             plans = canvas.AddComponent<Plans>();
             plans.Player1 = Go("Player_NP");
+            plans.Player1.AddComponent<Player_Body>();
             plans.muzzle = Go("Muzzle").transform;
             plans.muzzle.SetParent(plans.Player1.transform, false);
             plans.shotSpeed = 1000f;
@@ -111,6 +112,10 @@ public class LoadoutTests
         Assert.True(Vector3.Dot(shot.GetComponent<Rigidbody>().velocity, plans.muzzle.forward) > 0f);
         Assert.True(plans.Shell_Text[2].activeSelf && !plans.Shell_Text[0].activeSelf);
         Assert.Equal(new[] { "PlayerShell_I_L2", "TankBody_1I", "Turret_1I" }, new[] { Plans.getPlayer1_Shell(), Plans.getPlayer1_TankBody(), Plans.getPlayer1_Turret() }.Select(o => o.name));
+        var preview = plans.Player1.GetComponent<Player_Body>();
+        Assert.Equal(new[] { "TankBody_1I(Clone)", "Turret_1I(Clone)" }, new[] { preview.TankBody1.name, preview.Turret1.name });
+        Assert.Same(plans.Player1.transform, preview.Turret1.transform.parent);
+        Assert.False(preview.Turret1.GetComponent<Follow_1P>().enabled);
 
         plans.OnSTARTButtonClicked();
         Slider slider = plans.LSlider.GetComponent<Slider>();
@@ -119,9 +124,7 @@ public class LoadoutTests
         Assert.True(Host.RunUntil(() => { if (Active("I-2")) return true; shown = slider.value; return false; }, 1f));
         Assert.Equal(1f, shown);
         Assert.Contains(Host.Ads, a => a.StartsWith("banner destroy"));
-        // The preview tank's Player_Body (out of the build until PlayerController and Follow_1P
-        // join it) receives these.
-        Assert.All(Host.Errors, e => Assert.Matches("(Body|Turret)Message has no receiver! \\(Player_NP\\)", e));
+        Assert.Empty(Host.Errors);
     }
 
     [Theory]
