@@ -45,11 +45,11 @@ public class Canvas_Out : MonoBehaviour
         {
             icon.enabled = true;
 
-            // The viewport z (depth) is fed in as the second coordinate. Side bands snap to x 0.97
-            // or 0.03; otherwise the icon sits low at 0.1.
-            if (rader_position.x < 0.95f && rader_position.x > 0.7f && rader_position.z > 0.3f) { rader_position.x = 0.97f; rader_position.z = Mathf.Clamp01(rader_position.z); }
-            else if (rader_position.x > 0.05f && rader_position.x < 0.3f && rader_position.z > 0.3f) { rader_position.x = 0.03f; rader_position.z = Mathf.Clamp01(rader_position.z); }
-            else { rader_position.x = Mathf.Clamp01(rader_position.x); rader_position.z = 0.1f; }
+            // Side bands snap to x 0.97 or 0.03 with y kept on the canvas; otherwise the icon sits
+            // low at y 0.1.
+            if (rader_position.x < 0.95f && rader_position.x > 0.7f && rader_position.y > 0.3f) { rader_position.x = 0.97f; rader_position.y = Mathf.Clamp01(rader_position.y); }
+            else if (rader_position.x > 0.05f && rader_position.x < 0.3f && rader_position.y > 0.3f) { rader_position.x = 0.03f; rader_position.y = Mathf.Clamp01(rader_position.y); }
+            else { rader_position.x = Mathf.Clamp01(rader_position.x); rader_position.y = 0.1f; }
 
             // Maps the 0..1 pair into the shrunk rect, so 0.5,0.5 is the canvas centre.
             icon.rectTransform.anchoredPosition = Rect.NormalizedToPoint(canvasRect, rader_position);
