@@ -26,15 +26,13 @@ public class ChaseCamera_XZ : MonoBehaviour
     private Rigidbody _rigidbody;
     void Start()
     {
-        // offset is still zero here, so the deltas are fixed at +20, -20 and -70, not relative to
-        // offset_O.
+        // The shifted positions are the base offset moved 20 to either side or 70 back.
         offset_O = transform.position - target.transform.position;
-        offset_deltaX = offset.x + 20;
-        offset_deltaX2 = offset.x - 20;
-        offset_deltaZ = offset.z - 70;
+        offset_deltaX = offset_O.x + 20;
+        offset_deltaX2 = offset_O.x - 20;
+        offset_deltaZ = offset_O.z - 70;
         BOSS_live = true;
 
-        // offset takes the base only after the deltas are computed.
         offset = offset_O;
         offset.y = offset.y + Start_offset_Y;
         Start_Zoom = true;
