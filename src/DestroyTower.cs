@@ -113,18 +113,18 @@ public class DestroyTower : MonoBehaviour     //被弾判定　HP０以下で貨
         rb_Gu3.isKinematic = false;               //kinematic解除
         rb_Gu4.isKinematic = false;               //kinematic解除
 
-        // Floor2_c1 and Floor3_c1 are not in this list, so their colliders stay off while they
-        // fall.
         Floor1.GetComponent<BoxCollider>().enabled = true;
         Floor1_c1.GetComponent<BoxCollider>().enabled = true;
         Floor1_c2.GetComponent<BoxCollider>().enabled = true;
         Floor1_c3.GetComponent<BoxCollider>().enabled = true;
         Floor1_c4.GetComponent<BoxCollider>().enabled = true;
         Floor2.GetComponent<BoxCollider>().enabled = true;
+        Floor2_c1.GetComponent<BoxCollider>().enabled = true;
         Floor2_c2.GetComponent<BoxCollider>().enabled = true;
         Floor2_c3.GetComponent<BoxCollider>().enabled = true;
         Floor2_c4.GetComponent<BoxCollider>().enabled = true;
         Floor3.GetComponent<BoxCollider>().enabled = true;
+        Floor3_c1.GetComponent<BoxCollider>().enabled = true;
         Floor3_c2.GetComponent<BoxCollider>().enabled = true;
         Floor3_c3.GetComponent<BoxCollider>().enabled = true;
         Floor3_c4.GetComponent<BoxCollider>().enabled = true;
