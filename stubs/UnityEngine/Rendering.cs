@@ -165,6 +165,7 @@ namespace UnityEngine
         public Material material { get; set; }
     }
 
+    [RequireComponent(typeof(MeshRenderer))]
     public class TextMesh : Component
     {
         public string text;
