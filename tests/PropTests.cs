@@ -14,16 +14,16 @@ public class PropTests
 
     static Component Prop(Type script, params Type[] with)
     {
-        var script1 = new GameObject("Prop", with.Append(script).ToArray()).GetComponent(script);
+        var made = new GameObject("Prop", with.Append(script).ToArray()).GetComponent(script);
         foreach (var f in script.GetFields())
         {
-            if (f.GetValue(script1) is UnityEngine.Object o && o != null) continue;
-            if (f.FieldType == typeof(AudioClip)) f.SetValue(script1, Host.Asset<AudioClip>(f.Name));
-            else if (f.FieldType == typeof(AudioSource)) f.SetValue(script1, script1.GetComponent<AudioSource>());
+            if (f.GetValue(made) is UnityEngine.Object o && o != null) continue;
+            if (f.FieldType == typeof(AudioClip)) f.SetValue(made, Host.Asset<AudioClip>(f.Name));
+            else if (f.FieldType == typeof(AudioSource)) f.SetValue(made, made.GetComponent<AudioSource>());
             else if (f.FieldType == typeof(GameObject))
-                f.SetValue(script1, f.Name.StartsWith("effect") ? Host.Asset<GameObject>(f.Name) : new GameObject(f.Name, typeof(Rigidbody), typeof(BoxCollider)));
+                f.SetValue(made, f.Name.StartsWith("effect") ? Host.Asset<GameObject>(f.Name) : new GameObject(f.Name, typeof(Rigidbody), typeof(BoxCollider)));
         }
-        return script1;
+        return made;
     }
 
     static void Set(object o, string field, object value) { o.GetType().GetField(field).SetValue(o, value); }
