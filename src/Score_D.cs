@@ -76,7 +76,7 @@ public class Score_D : MonoBehaviour {
 		if (StageNo == 5) {
 		highScoreText.text = highScore.ToString();
 			if (CLEARNo <= 4) {
-				ShellText.text = "Parnter & D_Shell increases!";
+				ShellText.text = "Partner & D_Shell increases!";
 				Source.PlayOneShot (pon);
 			}}
 		else {
