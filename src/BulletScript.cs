@@ -26,8 +26,8 @@ public class BulletScript : MonoBehaviour
 
 
     /// <summary>
-    /// Start runs once per object, so a pooled shell that is reactivated keeps its old timer and
-    /// does not replay the cannon sound.
+    /// Start runs once per object, so a pooled shell that is reactivated does not replay the cannon
+    /// sound; OnEnable restarts its lifetime.
     /// </summary>
     void Start()
     {
@@ -38,6 +38,14 @@ public class BulletScript : MonoBehaviour
 
         cannon1Audio = GetComponent<AudioSource>();
         cannon1Audio.PlayOneShot(cannon1);
+    }
+
+    /// <summary>
+    /// Runs each time BulletGenerator reactivates the pooled shell, so it lives its full lifetime.
+    /// </summary>
+    void OnEnable()
+    {
+        bulletLifeTimer = BULLET_LIFE_TIME;
     }
 
     void Update()
