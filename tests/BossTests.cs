@@ -213,4 +213,205 @@ public class BossTests
         Assert.Equal(expectedClears, PlayerPrefs.GetInt("CLEARNo"));
         Assert.Empty(Host.Errors);
     }
+
+    // Every cannon fires backwards on its interval (M and M2 after their delay: two shells 20 apart,
+    // one with smoke); BOSSShell_D fires 0.7 s sooner after DestroyBOSS_T's HalfDeadMessage and its
+    // shells last ShellDestroy seconds.
+    [Theory]
+    [InlineData(typeof(BOSSShell_D), 1f, 1)]
+    [InlineData(typeof(BOSSShell_M), 2f, 2)]
+    [InlineData(typeof(BOSSShell_M2), 2f, 1)]
+    public void CannonsFireBackwardsOnTheirIntervals(Type type, float first, int shells)
+    {
+        Host.Reset();
+        var cannon = Wire(new GameObject("Cannon", typeof(AudioSource)).AddComponent(type), "enemyShellPrefab",
+            Prefab("EShell", typeof(Rigidbody)), "SmokePrefab", Prefab("Smoke"), "shotSpeed", 1000f, "timeOut", 1f, "Shotttime", 2f, "ShellDestroy", 1.5f);
+
+        Assert.True(Host.RunUntil(() => GameObject.Find("EShell(Clone)") != null, first + 0.1f));
+        Assert.InRange(Time.time, first, first + 0.04f);
+        GameObject shell = GameObject.Find("EShell(Clone)");
+        Assert.True(shell.GetComponent<Rigidbody>().velocity.z < 0f);
+        Assert.Equal(shells, Count("EShell(Clone)"));
+        Assert.Equal(type == typeof(BOSSShell_M2), GameObject.Find("Smoke(Clone)") != null);
+        Assert.True(Host.RunUntil(() => Count("EShell(Clone)") == shells, 1.02f));
+
+        if (type == typeof(BOSSShell_D))
+        {
+            cannon.SendMessage("HalfDeadMessage");
+            float sent = Time.time;
+            Assert.True(Host.RunUntil(() => Count("EShell(Clone)") == 1, 0.34f));
+            Assert.InRange(Time.time - sent, 0.28f, 0.34f);
+            Host.Run(0.2f);
+            Assert.True(shell == null);
+        }
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void PooledBulletLivesItsWholeLifetimeEachShot()
+    {
+        Host.Reset();
+        BulletGenerator pool = null;
+        Host.Build(() =>
+        {
+            var bullet = Prefab("Bullet", typeof(Rigidbody), typeof(AudioSource), typeof(BulletScript));
+            Wire(bullet.GetComponent<BulletScript>(), "BULLET_LIFE_TIME", 1f);
+            var muzzle = new GameObject("Muzzle").transform;
+            muzzle.rotation = Quaternion.Euler(0f, 90f, 0f);
+            pool = Wire(new GameObject("BulletGenerator").AddComponent<BulletGenerator>(), "pf_Bullet", bullet, "muzzle", muzzle, "speed", 50f, "MAX_BULLETS", 1);
+            Wire(new GameObject("Cannon", typeof(AudioSource)).AddComponent<BOSSShell_Pool_D>(), "enemyShellPrefab",
+                Prefab("EShell", typeof(Rigidbody)), "timeOut", 2f, "ShellDestroy", 1f, "sc_BulletGenerator", pool);
+        });
+        Host.Frame();
+        GameObject shot = pool.transform.Find("Bullet(Clone)").gameObject;
+        Assert.False(shot.activeSelf);
+
+        for (int round = 0; round < 2; round++)
+        {
+            Assert.True(Host.RunUntil(() => shot.activeSelf, 2.1f));
+            Assert.NotNull(GameObject.Find("EShell(Clone)"));
+            Host.Run(0.96f);
+            Assert.True(shot.activeSelf);
+            Assert.True(shot.GetComponent<Rigidbody>().velocity.x > 49f);
+            Host.Run(0.06f);
+            Assert.False(shot.activeSelf);
+        }
+        Assert.Single(Host.Sounds, s => s == "cannon1");
+        Assert.Empty(Host.Errors);
+    }
+
+    // The boss shells push what they hit along their facing; BOSSBullet_D goes once it hits the
+    // player.
+    [Theory]
+    [InlineData(typeof(BOSSBullet_D), true)]
+    [InlineData(typeof(BOSSBullet_Pool_D), false)]
+    [InlineData(typeof(BOSSBullet_T), false)]
+    public void BossShellsPushWhatTheyHit(Type type, bool spentOnPlayer)
+    {
+        Host.Reset();
+        var bullet = Wire(new GameObject("Bullet", typeof(Rigidbody), typeof(AudioSource)).AddComponent(type), "force", 500f, "Fair2_time", 100f);
+        bullet.transform.rotation = Quaternion.Euler(0f, 90f, 0f);
+        var crate = new GameObject("Crate", typeof(Rigidbody)) { tag = "Object" };
+        var player = new GameObject("Player1", typeof(Rigidbody)) { tag = "Player" };
+        Host.Frame();
+
+        Host.Collide(bullet.gameObject, crate);
+        Host.Collide(bullet.gameObject, player);
+        Host.Frame();
+
+        Assert.True(crate.GetComponent<Rigidbody>().velocity.x > 0f && player.GetComponent<Rigidbody>().velocity.x > 0f);
+        Assert.Equal(spentOnPlayer, bullet == null);
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void HomingShellFacesThePlayerThenFlies()
+    {
+        Host.Reset();
+        var root = new GameObject("BOSSBullet");
+        var shell = new GameObject("Shell", typeof(Rigidbody), typeof(AudioSource));
+        shell.transform.SetParent(root.transform, false);
+        Wire(shell.AddComponent<BOSSBullet_T>(), "shotSpeed", 100f, "Fair2_time", 1f, "BulletDestroy", 2f);
+        var player = new GameObject("Player1") { tag = "Player" };
+        player.transform.position = new Vector3(10f, 0f, 0f);
+        Host.Frame();
+
+        Host.Trigger(shell, player);
+        Assert.True(Vector3.Distance(root.transform.forward, Vector3.right) < 0.01f);
+        Host.Run(0.9f);
+        Assert.Equal(Vector3.zero, shell.GetComponent<Rigidbody>().velocity);
+        Host.Run(0.1f);
+        Assert.True(shell.GetComponent<Rigidbody>().velocity.x > 0f);
+        Assert.Contains("cannon2", Host.Sounds);
+        Host.Run(2f);
+        Assert.True(shell == null);
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void BossTWaitsToLandThenHeadsOutAndFleesThePlayer()
+    {
+        Host.Reset();
+        var boss = new GameObject("BOSS_T");
+        var body = new GameObject("Body", typeof(NavMeshAgent));
+        body.transform.SetParent(boss.transform, false);
+        var goal = new GameObject("First_target");
+        goal.transform.position = new Vector3(0f, 0f, 50f);
+        body.AddComponent<Chase_BOSS_T>().First_target = goal;
+        var player = new GameObject("Player1") { tag = "Player" };
+        player.transform.position = new Vector3(-10f, 0f, 0f);
+        NavMeshAgent agent = body.GetComponent<NavMeshAgent>();
+        Host.Frame();
+        Assert.False(agent.enabled);
+
+        Host.Collide(body, new GameObject("Ground") { tag = "Ground" });
+        Assert.True(agent.enabled);
+        Assert.Equal(goal.transform.position, agent.destination);
+        Host.Trigger(body, player);
+        Assert.Equal(body.transform.position * 3f - player.transform.position * 2f, agent.destination);
+        Host.Trigger(body, player, Contact.Exit);
+        Assert.Equal(goal.transform.position, agent.destination);
+    }
+
+    [Fact]
+    public void ChargerRamsThePlayerAsAShellWhileItIsNear()
+    {
+        Host.Reset();
+        var boss = new GameObject("BOSS", typeof(NavMeshAgent)) { tag = "Enemy" };
+        var sensor = new GameObject("Sensor");
+        sensor.transform.SetParent(boss.transform, false);
+        Wire(sensor.AddComponent<BOSSChase_C_P_EX>(), "Parent", boss, "force", 500f, "effectPrefab", Prefab("Charge"));
+        var player = new GameObject("Player1", typeof(Rigidbody)) { tag = "Player" };
+        player.transform.position = new Vector3(0f, 0f, 20f);
+        NavMeshAgent agent = boss.GetComponent<NavMeshAgent>();
+        Host.Frame();
+
+        Host.Trigger(sensor, player);
+        Assert.Equal("EnemyShell", boss.tag);
+        Assert.Equal(player.transform.position, agent.destination);
+        Assert.Equal(300f, agent.speed);
+        Assert.NotNull(GameObject.Find("Charge(Clone)"));
+        Host.Collide(sensor, player);
+        Assert.True(player.GetComponent<Rigidbody>().velocity.z > 0f);
+
+        Host.Trigger(sensor, player, Contact.Exit);
+        Assert.Equal("Enemy", boss.tag);
+        Assert.Equal(5f, agent.speed);
+    }
+
+    [Fact]
+    public void BlastShellAndFireBoxesGoOffOnTime()
+    {
+        Host.Reset();
+        GameObject blast = null;
+        SetFireBox fire = null;
+        Host.Build(() =>
+        {
+            blast = new GameObject("BlastShell", typeof(BoxCollider), typeof(Renderer), typeof(AudioSource));
+            Wire(blast.AddComponent<BOSS_Bullet_B>(), "effectPrefab", Prefab("Blast"));
+            fire = Wire(new GameObject("SetFireBox", typeof(AudioSource)).AddComponent<SetFireBox>(), "FireBox_wait", 2);
+        });
+        Host.Frame();
+        Assert.False(fire.FireBox.activeSelf || fire.FireBox2.activeSelf);
+        Assert.True(fire.BOSS_Chimney.activeSelf);
+
+        Host.Run(1.98f);
+        Assert.False(fire.FireBox.activeSelf);
+        Host.Frame();
+        Assert.True(fire.FireBox.activeSelf && fire.FireBox1.activeSelf && fire.FireBox2.activeSelf);
+        Assert.Equal(new[] { "bon" }, Host.Sounds);
+        Host.Run(0.5f);
+        Assert.False(fire.BOSS_Chimney.activeSelf);
+
+        Assert.Equal("Untagged", blast.tag);
+        Host.Run(0.54f);
+        Assert.Equal("EnemyShell", blast.tag);
+        Assert.Equal(new Vector3(5f, 5f, 5f), blast.GetComponent<BoxCollider>().size);
+        Assert.False(blast.GetComponent<Renderer>().enabled);
+        Assert.NotNull(GameObject.Find("Blast(Clone)"));
+        Assert.Equal("kaze", Host.Sounds.Last());
+        Host.Run(2f);
+        Assert.True(blast == null);
+        Assert.Empty(Host.Errors);
+    }
 }
