@@ -35,7 +35,7 @@ public class DestroyEnemy : MonoBehaviour
         Dead = false;
 
         
-        // Part colliders stay off while alive so only this object's own collider takes hits; some
+        // Part colliders stay off while alive so only this object's own collider takes hits; they
         // are turned on at death.
         TankBody.GetComponent<BoxCollider>().enabled = false;
         TurretBody.GetComponent<BoxCollider>().enabled = false;
@@ -79,7 +79,7 @@ public class DestroyEnemy : MonoBehaviour
                     rb_Tu.isKinematic = false;
                     rb_Gu.isKinematic = false;
 
-                    // TankBody's collider is left off while the turret and gun get theirs back.
+                    TankBody.GetComponent<BoxCollider>().enabled = true;
                     TurretBody.GetComponent<BoxCollider>().enabled = true;
                     Gun.GetComponent<BoxCollider>().enabled = true;
 
@@ -153,6 +153,7 @@ public class DestroyEnemy : MonoBehaviour
                         rb_Tu.isKinematic = false;
                         rb_Gu.isKinematic = false;
 
+                        TankBody.GetComponent<BoxCollider>().enabled = true;
                         TurretBody.GetComponent<BoxCollider>().enabled = true;
                         Gun.GetComponent<BoxCollider>().enabled = true;
 
@@ -205,6 +206,7 @@ public class DestroyEnemy : MonoBehaviour
                         rb_Tu.isKinematic = false;
                         rb_Gu.isKinematic = false;
 
+                        TankBody.GetComponent<BoxCollider>().enabled = true;
                         TurretBody.GetComponent<BoxCollider>().enabled = true;
                         Gun.GetComponent<BoxCollider>().enabled = true;
 
