@@ -41,18 +41,18 @@ public class PlayerTests
             if (controller == typeof(PlayerController_EX)) player.AddComponent<PlayerHealth_EX>().DeadLabel = label;
             else player.AddComponent<PlayerHealth>().DeadLabel = label;
             var tank = player.AddComponent(controller);
-            Set(tank, "Player", player);
-            Set(tank, "Player_EX", player);
-            Set(tank, "TurnAndLookTouchpad", aim);
-            Set(tank, "MoveTouchpad", move);
-            Set(tank, "TouchpadScript", aimPad);
-            Set(tank, "Source2", player.GetComponent<AudioSource>());
+            EnemyTests.Wire(tank, "Player", player);
+            EnemyTests.Wire(tank, "Player_EX", player);
+            EnemyTests.Wire(tank, "TurnAndLookTouchpad", aim);
+            EnemyTests.Wire(tank, "MoveTouchpad", move);
+            EnemyTests.Wire(tank, "TouchpadScript", aimPad);
+            EnemyTests.Wire(tank, "Source2", player.GetComponent<AudioSource>());
             var turret = new GameObject("Turret");
             var muzzle = new GameObject("Muzzle");
             muzzle.transform.SetParent(turret.transform, false);
-            Set(tank, "turret", turret.transform);
-            Set(tank, "muzzle", muzzle.transform);
-            Set(tank, "bulletPrefab", Resources.Load("Bullet_VS"));
+            EnemyTests.Wire(tank, "turret", turret.transform);
+            EnemyTests.Wire(tank, "muzzle", muzzle.transform);
+            EnemyTests.Wire(tank, "bulletPrefab", Resources.Load("Bullet_VS"));
             if (controller != typeof(PlayerController) && controller != typeof(PlayerController_EX)) return;
             var shooter = new GameObject("PlayerShotShell");
             var shot = (PlayerShotShell)shooter.AddComponent(controller == typeof(PlayerController_EX) ? typeof(PlayerShotShell_EX) : typeof(PlayerShotShell));
@@ -63,12 +63,6 @@ public class PlayerTests
         });
         Host.Frame();
         return player;
-    }
-
-    static void Set(Component script, string field, object value)
-    {
-        var f = script.GetType().GetField(field);
-        if (f != null) f.SetValue(script, value);
     }
 
     static T Get<T>(Component script, string field) { return (T)script.GetType().GetField(field).GetValue(script); }
@@ -338,11 +332,11 @@ public class PlayerTests
         shell.AddComponent<Rigidbody>();
         shell.AddComponent<AudioSource>();
         var s = shell.AddComponent(script);
-        Set(s, "force", 500f);
-        Set(s, "effectPrefab1", Host.Asset<GameObject>("Effect"));
-        Set(s, "BulletDestroy", 5f);
-        Set(s, "timeSet", 5f);
-        Set(s, "Fair2_time", 5f);
+        EnemyTests.Wire(s, "force", 500f);
+        EnemyTests.Wire(s, "effectPrefab1", Host.Asset<GameObject>("Effect"));
+        EnemyTests.Wire(s, "BulletDestroy", 5f);
+        EnemyTests.Wire(s, "timeSet", 5f);
+        EnemyTests.Wire(s, "Fair2_time", 5f);
         var enemy = new GameObject("Enemy") { tag = "Enemy" };
         enemy.AddComponent<Rigidbody>();
         enemy.transform.position = new Vector3(0f, 0f, 3f);
@@ -368,9 +362,9 @@ public class PlayerTests
         shell.AddComponent<BoxCollider>();
         shell.AddComponent<Renderer>();
         var s = shell.AddComponent(script);
-        Set(s, "Bomber_size", 8f);
-        Set(s, "objectHP", 1);
-        Set(s, "effectPrefab", Host.Asset<GameObject>("Blast"));
+        EnemyTests.Wire(s, "Bomber_size", 8f);
+        EnemyTests.Wire(s, "objectHP", 1);
+        EnemyTests.Wire(s, "effectPrefab", Host.Asset<GameObject>("Blast"));
         Host.Frame();
 
         if (hit) Host.Collide(shell, new GameObject("EnemyShell") { tag = "EnemyShell" });
@@ -410,12 +404,12 @@ public class PlayerTests
             radar.transform.SetParent(player.transform, false);
             lance = new GameObject("Lance");
             var chase = radar.AddComponent(script);
-            Set(chase, "Lance", lance);
-            Set(chase, "Shield", new GameObject("Shield"));
-            Set(chase, "timeOut", 1f);
-            Set(chase, "force", 500f);
-            Set(chase, "effectPrefab", Host.Asset<GameObject>("Blast"));
-            Set(chase, "effectPrefab_o", Host.Asset<GameObject>("Warning"));
+            EnemyTests.Wire(chase, "Lance", lance);
+            EnemyTests.Wire(chase, "Shield", new GameObject("Shield"));
+            EnemyTests.Wire(chase, "timeOut", 1f);
+            EnemyTests.Wire(chase, "force", 500f);
+            EnemyTests.Wire(chase, "effectPrefab", Host.Asset<GameObject>("Blast"));
+            EnemyTests.Wire(chase, "effectPrefab_o", Host.Asset<GameObject>("Warning"));
             enemy = new GameObject("Enemy") { tag = "Enemy" };
             enemy.AddComponent<Rigidbody>();
             enemy.transform.position = new Vector3(10f, 0f, 0f);
