@@ -34,7 +34,8 @@ namespace UnityEngine.AI
             else
             {
                 transform.position += to.normalized * step;
-                transform.rotation = Quaternion.LookRotation(new Vector3(to.x, 0f, to.z));
+                Vector3 heading = new Vector3(to.x, 0f, to.z);
+                if (heading.sqrMagnitude > 1e-6f) transform.rotation = Quaternion.LookRotation(heading);
             }
         }
     }

@@ -134,9 +134,9 @@ namespace UnityEngine
 
         public static Quaternion Inverse(Quaternion q) { return new Quaternion(-q.x, -q.y, -q.z, q.w); }
 
-        public static float Dot(Quaternion a, Quaternion b) { return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w; }
+        static float Dot(Quaternion a, Quaternion b) { return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w; }
 
-        public static float Angle(Quaternion a, Quaternion b)
+        static float Angle(Quaternion a, Quaternion b)
         {
             float dot = Math.Min(Math.Abs(Dot(a, b)), 1f);
             return dot > 0.999999f ? 0f : (float)Math.Acos(dot) * 2f * Mathf.Rad2Deg;
