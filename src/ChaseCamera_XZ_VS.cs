@@ -20,12 +20,11 @@ public class ChaseCamera_XZ_VS : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        // offset is still zero here, so the shifted targets are offset_O-free constants: x of 20
-        // and -20 and z of -70.
+        // The shifted positions are the base offset moved 20 to either side or 70 back.
         offset_O = transform.position - Player1.transform.position;
-        offset_deltaX = offset.x + 20;
-        offset_deltaX2 = offset.x - 20;
-        offset_deltaZ = offset.z - 70;
+        offset_deltaX = offset_O.x + 20;
+        offset_deltaX2 = offset_O.x - 20;
+        offset_deltaZ = offset_O.z - 70;
         // offset_O is the scene-placed camera distance every branch eases back toward.
         offset = offset_O;
 

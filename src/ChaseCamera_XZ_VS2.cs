@@ -20,11 +20,11 @@ public class ChaseCamera_XZ_VS2 : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        // offset is still zero here, so the shifted targets are x of -20 and 20 and z of 70.
+        // The shifted positions are the base offset moved 20 to either side or 70 back.
         offset_O = transform.position - Player2.transform.position;
-        offset_deltaX = offset.x - 20;
-        offset_deltaX2 = offset.x + 20;
-        offset_deltaZ = offset.z + 70;
+        offset_deltaX = offset_O.x - 20;
+        offset_deltaX2 = offset_O.x + 20;
+        offset_deltaZ = offset_O.z + 70;
         offset = offset_O;
     }
 

@@ -162,6 +162,32 @@ public class CameraTests
     }
 
     [Fact]
+    public void VsCamerasShiftFromTheirBaseOffsetsWhenTheOtherPlayerIsSteeplyAsideOrBehind()
+    {
+        Host.Reset();
+        GameObject p1 = null, p2 = null, cam1 = null, cam2 = null;
+        Host.Build(() =>
+        {
+            p1 = At("Player1", Vector3.zero);
+            p2 = At("Player2", new Vector3(0f, 0f, 100f));
+            cam1 = At("Camera1", new Vector3(10f, 30f, -40f), typeof(Camera), typeof(ChaseCamera_XZ_VS));
+            cam2 = At("Camera2", new Vector3(10f, 30f, 140f), typeof(Camera), typeof(ChaseCamera_XZ_VS2));
+            cam1.GetComponent<ChaseCamera_XZ_VS>().Player1 = cam2.GetComponent<ChaseCamera_XZ_VS2>().Player1 = p1;
+            cam1.GetComponent<ChaseCamera_XZ_VS>().Player2 = cam2.GetComponent<ChaseCamera_XZ_VS2>().Player2 = p2;
+        });
+        Host.Frame();
+        p2.transform.position = new Vector3(100f, 0f, 20f);
+        Host.Run(10f);
+        Assert.Equal(10f + 20f, cam1.transform.position.x, 1);
+        Assert.Equal(100f + 10f - 20f, cam2.transform.position.x, 1);
+
+        p2.transform.position = new Vector3(0f, 0f, -60f);
+        Host.Run(10f);
+        Assert.Equal(-40f - 70f, cam1.transform.position.z, 1);
+        Assert.Equal(-60f + 40f + 70f, cam2.transform.position.z, 1);
+    }
+
+    [Fact]
     public void SubCameraStepsAsideForABossFarToTheSideAndRestsWithoutOne()
     {
         Host.Reset();
