@@ -60,7 +60,7 @@ public class PlayerShotShell : MonoBehaviour
 
             // Level 2 scales by 0.8, then by the _L2 shell factor, e.g. 1.0 * 0.8 * 1.2 = 0.96 s
             // for "PlayerShell_D_L2".
-            if (Title.getPlayer1_Level() == 2)
+            if (Player1_Level() == 2)
             {
                 attackInterval = attackInterval * 0.8f;
 
@@ -91,7 +91,7 @@ public class PlayerShotShell : MonoBehaviour
             }
 
             // Level 3 works the same way, e.g. 1.0 * 0.8 * 0.8 = 0.64 s for "PlayerShell_C_L3".
-            if (Title.getPlayer1_Level() == 3)
+            if (Player1_Level() == 3)
             {
                 attackInterval = attackInterval * 0.8f;
 
@@ -123,6 +123,12 @@ public class PlayerShotShell : MonoBehaviour
         }
     }
 
+
+    // The level chosen on the stage select; the extra stages' shooter reads Title_EX's.
+    protected virtual int Player1_Level()
+    {
+        return Title.getPlayer1_Level();
+    }
 
     void Update()
     {

@@ -249,6 +249,20 @@ public class PlayerTests
         Assert.Equal(interval, shot.attackInterval, 4);
     }
 
+    // The extra stages' shooter scales by the level Title_EX chose; Title never starts there.
+    [Fact]
+    public void ExtraStageFireIntervalFollowsTheExtraSelectLevel()
+    {
+        Host.Reset();
+        Plans.Player1_Shell = Resources.Load("PlayerShell_C_L3") as GameObject;
+        Title.Level = 0;
+        Title_EX.Level = 3;
+        var shot = new GameObject("PlayerShotShell").AddComponent<PlayerShotShell_EX>();
+        shot.attackInterval = 0.5f;
+        Host.Frame();
+        Assert.Equal(0.32f, shot.attackInterval, 4);
+    }
+
     [Fact]
     public void ReturnKeyFiresTheNoPadTank()
     {
