@@ -117,25 +117,35 @@ namespace StandIn
         }
 
         /// <summary>A collision between a and b: each side's scripts get OnCollisionEnter, Stay or
-        /// Exit with the other side.</summary>
+        /// Exit with the other side. As in Unity, nothing is sent when a side is inactive or its
+        /// colliders are all disabled.</summary>
         public static void Collide(GameObject a, GameObject b, Contact phase = Contact.Enter)
         {
+            if (!Touchable(a) || !Touchable(b)) return;
             Deliver(a, b, "OnCollision" + phase, false);
             Deliver(b, a, "OnCollision" + phase, false);
         }
 
         /// <summary>A trigger contact: each side's scripts get OnTriggerEnter, Stay or Exit with the
-        /// other side's collider.</summary>
+        /// other side's collider, under the same rule as Collide.</summary>
         public static void Trigger(GameObject a, GameObject b, Contact phase = Contact.Enter)
         {
+            if (!Touchable(a) || !Touchable(b)) return;
             Deliver(a, b, "OnTrigger" + phase, true);
             Deliver(b, a, "OnTrigger" + phase, true);
+        }
+
+        static bool Touchable(GameObject go)
+        {
+            if (go == null || !go.activeInHierarchy) return false;
+            var colliders = go.components.OfType<Collider>().ToArray();
+            return colliders.Length == 0 || colliders.Any(c => c.enabled);
         }
 
         static void Deliver(GameObject self, GameObject other, string message, bool trigger)
         {
             if (self == null || other == null) return;
-            Collider collider = other.GetComponent<Collider>() ?? other.AddComponent<BoxCollider>();
+            Collider collider = other.components.OfType<Collider>().FirstOrDefault(c => c.enabled) ?? other.AddComponent<BoxCollider>();
             object arg = collider;
             if (!trigger)
             {

@@ -103,6 +103,19 @@ public class EnemyDestructionTests
         Assert.Empty(Host.Errors);
     }
 
+    // At 0 HP the tank turns its own collider off, so a later shell reaches no handler.
+    [Fact]
+    public void ShellsAfterTheKillDoNothing()
+    {
+        Host.Reset();
+        var tank = (DestroyEnemy)Enemy("DestroyEnemy", 1);
+        Hit(tank, "Shell", 0f);
+        Hit(tank, "Shell", 0f);
+        Assert.Equal(0, tank.objectHP);
+        Assert.Equal(new[] { "kan", "bomb2" }, Host.Sounds);
+        Assert.Equal(Vector3.zero, tank.TankBody.transform.position);
+    }
+
     [Theory]
     [InlineData("DestroyEnemy", "Object", 61f, 2)]
     [InlineData("DestroyEnemy", "Enemy", 59f, 3)]
