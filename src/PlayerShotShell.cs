@@ -130,12 +130,19 @@ public class PlayerShotShell : MonoBehaviour
         return Title.getPlayer1_Level();
     }
 
-    void Update()
+    // The muzzle and turret of the player's controller; the extra stages' shooter reads
+    // PlayerController_EX's.
+    protected virtual void TakeMuzzle()
     {
         PlayerController status = Player.GetComponent<PlayerController>();
-        // The muzzle is re-read each frame because PlayerController creates it at its own Start.
         muzzle = status.muzzle;
         turret = status.turret;
+    }
+
+    void Update()
+    {
+        // The muzzle is re-read each frame because the controller creates it at its own Start.
+        TakeMuzzle();
 
         GameObject touchObj = TurnAndLookTouchpad;
         RectTransform rt = touchObj.GetComponent<RectTransform>();
