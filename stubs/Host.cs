@@ -145,7 +145,8 @@ namespace StandIn
         static void Deliver(GameObject self, GameObject other, string message, bool trigger)
         {
             if (self == null || other == null) return;
-            Collider collider = other.components.OfType<Collider>().FirstOrDefault(c => c.enabled) ?? other.AddComponent<BoxCollider>();
+            var colliders = other.components.OfType<Collider>().ToArray();
+            Collider collider = colliders.FirstOrDefault(c => c.enabled) ?? colliders.FirstOrDefault() ?? other.AddComponent<BoxCollider>();
             object arg = collider;
             if (!trigger)
             {

@@ -50,11 +50,12 @@ public class EnemyDestructionTests
         return enemy;
     }
 
-    static void Hit(MonoBehaviour enemy, string tag, float speed)
+    static void Hit(MonoBehaviour enemy, string tag, float speed, bool enemyFirst = false)
     {
         var hitter = new GameObject("Hitter", typeof(Rigidbody)) { tag = tag };
         hitter.GetComponent<Rigidbody>().velocity = new Vector3(0f, 0f, speed);
-        Host.Collide(hitter, enemy.gameObject);
+        if (enemyFirst) Host.Collide(enemy.gameObject, hitter);
+        else Host.Collide(hitter, enemy.gameObject);
     }
 
     static int HP(MonoBehaviour enemy) { return (int)enemy.GetType().GetField("objectHP").GetValue(enemy); }
@@ -103,14 +104,14 @@ public class EnemyDestructionTests
         Assert.Empty(Host.Errors);
     }
 
-    // At 0 HP the tank turns its own collider off, so a later shell reaches no handler.
+    // At 0 HP the tank turns its own collider off, so a later shell reaches no handler, whichever side is named first.
     [Fact]
     public void ShellsAfterTheKillDoNothing()
     {
         Host.Reset();
         var tank = (DestroyEnemy)Enemy("DestroyEnemy", 1);
-        Hit(tank, "Shell", 0f);
-        Hit(tank, "Shell", 0f);
+        Hit(tank, "Shell", 0f, true);
+        Hit(tank, "Shell", 0f, true);
         Assert.Equal(0, tank.objectHP);
         Assert.Equal(new[] { "kan", "bomb2" }, Host.Sounds);
         Assert.Equal(Vector3.zero, tank.TankBody.transform.position);
