@@ -93,6 +93,12 @@ public class Lock_Shell : MonoBehaviour
         M_Shell_Button.enabled = false;
         C_Shell_Button.enabled = false;
         T_Shell_Button.enabled = false;
+        D_Shell2_Button.enabled = false;
+        I_Shell2_Button.enabled = false;
+        B_Shell2_Button.enabled = false;
+        M_Shell2_Button.enabled = false;
+        C_Shell2_Button.enabled = false;
+        T_Shell2_Button.enabled = false;
 
         //CLEAR数に応じて装備を解放する
         Initialize();

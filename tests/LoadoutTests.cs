@@ -164,6 +164,8 @@ public class LoadoutTests
         Assert.Equal(open, buttons.Count(b => b.enabled));
         Assert.All(buttons.Take(open).Zip(icons), p => Assert.True(p.First.enabled && !p.Second.activeSelf));
         Assert.All(icons.Skip(open), i => Assert.True(i.activeSelf));
+        var buttons2 = new[] { locks.D_Shell2_Button, locks.I_Shell2_Button, locks.B_Shell2_Button, locks.M_Shell2_Button, locks.C_Shell2_Button, locks.T_Shell2_Button };
+        Assert.Equal(open, buttons2.Count(b => b.enabled));
         // On the D stages the partner stays out: its shells are hidden.
         Assert.Equal(pick != "OnD1ButtonClicked", locks.N_Shell2.activeSelf);
         Assert.Empty(Host.Errors);
