@@ -238,29 +238,29 @@ public class Title_EX : MonoBehaviour
 
     IEnumerator PLANSwait()
     {
-        // The first matching branch wins, so a stage listed under two effects gets only the
-        // earlier one. For example, EX-7 plays the storm and never the cloud.
+        // A stage listed under two effects gets both. For example, EX-7 plays the storm and the
+        // cloud.
         if (Scene == "EX-1" || Scene == "EX-7" || Scene == "EX-8")
         {
             EF_Storm.SetActive(true);
         }
-        else if (Scene == "EX-2" || Scene == "EX-9" || Scene == "EX-8")
+        if (Scene == "EX-2" || Scene == "EX-9" || Scene == "EX-8")
         {
             EF_Snow.SetActive(true);
         }
-        else if (Scene == "EX-3" || Scene == "EX-11" || Scene == "EX-10")
+        if (Scene == "EX-3" || Scene == "EX-11" || Scene == "EX-10")
         {
             EF_Bomber.SendMessage("EF_BomberMessage");
         }
-        else if (Scene == "EX-4" || Scene == "EX-7" || Scene == "EX-12")
+        if (Scene == "EX-4" || Scene == "EX-7" || Scene == "EX-12")
         {
             EF_Cloud.SetActive(true);
         }
-        else if (Scene == "EX-5" || Scene == "EX-9" || Scene == "EX-10")
+        if (Scene == "EX-5" || Scene == "EX-9" || Scene == "EX-10")
         {
             EF_Fire.SetActive(true);
         }
-        else if (Scene == "EX-6" || Scene == "EX-11" || Scene == "EX-12")
+        if (Scene == "EX-6" || Scene == "EX-11" || Scene == "EX-12")
         {
             EF_Bill.SetActive(true);
         }

@@ -208,6 +208,22 @@ public class StageSelectTests
     }
 
     [Theory]
+    [InlineData("OnEX9ButtonClicked", "EF_Snow", "EF_Fire")]
+    [InlineData("OnEX12ButtonClicked", "EF_Cloud", "EF_Bill")]
+    public void NextPlaysBothEffectsOfALateExtraStage(string button, string one, string two)
+    {
+        Host.Reset();
+        Title_EX title = Open(true);
+
+        Click(title, button);
+        title.OnNEXTButtonClicked();
+        Host.Frame();
+
+        var shown = new[] { title.EF_Storm, title.EF_Snow, title.EF_Cloud, title.EF_Fire, title.EF_Bill }.Where(e => e.activeSelf);
+        Assert.Equal(new[] { one, two }, shown.Select(e => e.name));
+    }
+
+    [Theory]
     [InlineData(false, 4, -1100f, 4)]
     [InlineData(false, 5, -650f, 5)]
     [InlineData(false, 10, -200f, 10)]
