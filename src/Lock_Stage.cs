@@ -33,9 +33,8 @@ public class Lock_Stage : MonoBehaviour
 
     void Initialize()
     {
-        // Stage_Button and Stage_Lock must hold at least CLEARNo entries, or indexing throws once
-        // clears exceed the array length.
-        for (int i = 1; i <= CLEARNo; i++)
+        // Stops at the last button, since extra-stage clears take CLEARNo past the list.
+        for (int i = 1; i <= CLEARNo && i <= Stage_Button.Length; i++)
         {
             Stage_Button[i - 1].enabled = true;
             Stage_Lock[i - 1].SetActive(false);

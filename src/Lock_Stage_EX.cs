@@ -27,19 +27,19 @@ public class Lock_Stage_EX : MonoBehaviour
         //CLEARNoの数をCLEARNoKeyに入れる 
         CLEARNo = PlayerPrefs.GetInt(CLEARNoKey, 0);
 
-        // Enables the first eleven buttons straight after disabling all, so these are usable
-        // whatever the clear count; the array needs at least eleven entries.
-        Stage_Button[0].enabled = true;
-        Stage_Button[1].enabled = true;
-        Stage_Button[2].enabled = true;
-        Stage_Button[3].enabled = true;
-        Stage_Button[4].enabled = true;
-        Stage_Button[5].enabled = true;
-        Stage_Button[6].enabled = true;
-        Stage_Button[7].enabled = true;
-        Stage_Button[8].enabled = true;
-        Stage_Button[9].enabled = true;
-        Stage_Button[10].enabled = true;
+        // The first eleven buttons stay disabled until Initialize unlocks them by clears; the
+        // array needs at least eleven entries.
+        Stage_Button[0].enabled = false;
+        Stage_Button[1].enabled = false;
+        Stage_Button[2].enabled = false;
+        Stage_Button[3].enabled = false;
+        Stage_Button[4].enabled = false;
+        Stage_Button[5].enabled = false;
+        Stage_Button[6].enabled = false;
+        Stage_Button[7].enabled = false;
+        Stage_Button[8].enabled = false;
+        Stage_Button[9].enabled = false;
+        Stage_Button[10].enabled = false;
 
         Initialize();
     }

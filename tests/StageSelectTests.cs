@@ -231,6 +231,7 @@ public class StageSelectTests
     [InlineData(false, 20, 700f, 20)]
     [InlineData(false, 25, 1150f, 25)]
     [InlineData(false, 30, 1150f, 30)]
+    [InlineData(false, 33, 0f, 30)]
     [InlineData(true, 30, -300f, 0)]
     [InlineData(true, 36, 0f, 6)]
     [InlineData(true, 42, 300f, 12)]
@@ -248,7 +249,7 @@ public class StageSelectTests
         Button[] buttons = list.Stage_Button;
         Assert.Equal(open, locks.Count(l => !l.activeSelf));
         Assert.All(locks.Take(open).Zip(buttons), p => Assert.True(!p.First.activeSelf && p.Second.enabled));
-        if (!ex) Assert.Equal(open, buttons.Count(b => b.enabled));
+        Assert.Equal(open, buttons.Count(b => b.enabled));
         Assert.Empty(Host.Errors);
     }
 
