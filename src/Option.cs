@@ -79,11 +79,9 @@ public class Option : MonoBehaviour
             //highScoreのKeyをPlayerPreafsから呼びだし、highScoreに入る
             highScore = PlayerPrefs.GetInt(highScoreKey, 0);
             Totalscore = Totalscore + highScore;
-            // The texts are set only inside the loop, so with zero clears both keep their scene
-            // text.
-            TotalscoreText.text = Totalscore.ToString();
-            NextscoreText.text = Nextscore.ToString();
         }
+        TotalscoreText.text = Totalscore.ToString();
+        NextscoreText.text = Nextscore.ToString();
         
     }
 

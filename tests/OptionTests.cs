@@ -41,4 +41,14 @@ public class OptionTests
         Assert.Equal("HOME", SceneManager.GetActiveScene().name);
         Assert.Empty(Host.Errors);
     }
+
+    [Fact]
+    public void FirstLaunchShowsAZeroTotalAndTheFirstTarget()
+    {
+        Host.Reset();
+
+        Option option = Open();
+
+        Assert.Equal(new[] { "1", "0", "0", "15000" }, new[] { option.Level_Text.text, option.CLEAR_Text.text, option.TotalscoreText.text, option.NextscoreText.text });
+    }
 }
