@@ -45,6 +45,9 @@ public class Plans_VS : MonoBehaviour
     public Transform muzzle;
     public Transform muzzle2;
     public float shotSpeed;
+    // The partners' draws: 0 N, 1 D, 2 I, 3 B, 4 M.
+    int R;
+    int R2;
 
     // Use this for initialization
     void Start()
@@ -102,9 +105,9 @@ public class Plans_VS : MonoBehaviour
         Player2_TankBody = N_TankBody2;
         Player2_Turret = N_Turret2;
         Scene TimeStage = SceneManager.GetSceneByName("VS");
-        // The computer partners' shells are drawn at random once per Start. Pressing a button does
-        // not redraw them.
-        int R = Random.Range(0, 5);
+        // The computer partners' shells are drawn at random once per Start. A level button keeps
+        // the draw and swaps in that level's shell.
+        R = Random.Range(0, 5);
         if (R == 0)
         {
             Partner1_Shell = N_Shell1;
@@ -125,7 +128,7 @@ public class Plans_VS : MonoBehaviour
         {
             Partner1_Shell = M_Shell1;
         }
-        int R2 = Random.Range(0, 5);
+        R2 = Random.Range(0, 5);
         if (R2 == 0)
         {
             Partner2_Shell = N_Shell2;
@@ -151,7 +154,7 @@ public class Plans_VS : MonoBehaviour
 
     /// <summary>
     /// Reloads level 1 prefabs and resets both players to the N shell. Any earlier pick is dropped,
-    /// because it referred to the other level's prefab.
+    /// because it referred to the other level's prefab. The partners keep their drawn shell kind.
     /// </summary>
     public void Level1ButtonClicked()
     {
@@ -167,6 +170,8 @@ public class Plans_VS : MonoBehaviour
         M_Shell2 = Resources.Load("PlayerShell_M2") as GameObject;
         Player1_Shell = N_Shell1;
         Player2_Shell = N_Shell2;
+        Partner1_Shell = new GameObject[] { N_Shell1, D_Shell1, I_Shell1, B_Shell1, M_Shell1 }[R];
+        Partner2_Shell = new GameObject[] { N_Shell2, D_Shell2, I_Shell2, B_Shell2, M_Shell2 }[R2];
     }
 
     /// <summary>
@@ -187,6 +192,8 @@ public class Plans_VS : MonoBehaviour
         M_Shell2 = Resources.Load("PlayerShell_M2_L2") as GameObject;
         Player1_Shell = N_Shell1;
         Player2_Shell = N_Shell2;
+        Partner1_Shell = new GameObject[] { N_Shell1, D_Shell1, I_Shell1, B_Shell1, M_Shell1 }[R];
+        Partner2_Shell = new GameObject[] { N_Shell2, D_Shell2, I_Shell2, B_Shell2, M_Shell2 }[R2];
     }
 
     /// <summary>

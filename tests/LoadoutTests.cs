@@ -291,6 +291,7 @@ public class LoadoutTests
         Assert.NotNull(Plans_VS.getPartner1_Shell());
         Assert.NotNull(Plans_VS.getPartner2_Shell());
         plans.Level1ButtonClicked();
+        Assert.DoesNotContain("_L2", Plans_VS.getPartner1_Shell().name + Plans_VS.getPartner2_Shell().name);
         plans.OnD_Shell1ButtonClicked();
         plans.OnM_Shell2ButtonClicked();
         var shot = GameObject.Find("PlayerShell_M2(Clone)");
