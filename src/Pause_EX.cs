@@ -161,8 +161,8 @@ public GameObject pause;
 
     public void OnReturnStageSelectButtonClicked()
     {
-        // The banner exists only after a clear, so it is destroyed only then.
-        if (Clear == true) //クリアしてから、行ったとき
+        // The banner exists only once the clear's wait is over, so it is destroyed only then.
+        if (bannerView != null) //クリアしてから、行ったとき
         {
             bannerView.Hide();
             bannerView.Destroy();
@@ -192,6 +192,11 @@ public GameObject pause;
 
     public void OnRestartButtonClicked()
     {
+        if (bannerView != null)
+        {
+            bannerView.Hide();
+            bannerView.Destroy();
+        }
         int X = UnityEngine.Random.Range(0, 2);
         if (X == 1)
         {
