@@ -701,12 +701,12 @@ public class Plans : MonoBehaviour
 
         Player1_Shell = C_Shell1;
         Player1_TankBody = C_TankBody1;
-        // The stored turret follows the player's level, which is the value the stage reads through
-        // the getter.
-        if(Title.getPlayer1_Level() == 3) Player1_Turret = C_Turret1_L3;
+        // The stored and shown turret follow the player's level, read from the title class of the
+        // stage kind as in Start.
+        if((EX_STAGE ? Title_EX.getPlayer1_Level() : Title.getPlayer1_Level()) == 3) Player1_Turret = C_Turret1_L3;
         else Player1_Turret = C_Turret1;
         Player1.SendMessage("BodyMessage", C_TankBody1);
-        Player1.SendMessage("TurretMessage", C_Turret1);
+        Player1.SendMessage("TurretMessage", Player1_Turret);
     }
 
     public void OnC_Shell2ButtonClicked()
@@ -716,8 +716,8 @@ public class Plans : MonoBehaviour
 
         Player2_TankBody = N_TankBody2;
 
-        // The level-3 check here reads the player 1 level from Title, even on extra stages.
-        if(Title.getPlayer1_Level() == 3) Player2_Turret = C_Turret2_L3;
+        // The level-3 check reads the player 1 level from the title class of the stage kind.
+        if((EX_STAGE ? Title_EX.getPlayer1_Level() : Title.getPlayer1_Level()) == 3) Player2_Turret = C_Turret2_L3;
         else Player2_Turret = C_Turret2;
     }
 
