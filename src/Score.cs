@@ -96,17 +96,17 @@ public class Score : MonoBehaviour
 			}
 		} else if (StageNo == 15) {
 			highScoreText.text = highScore.ToString ();
-			ShellText.text = "B_Shell increases!";
+			if (CLEARNo <= 14) ShellText.text = "B_Shell increases!";
 		} else if (StageNo == 20) {
 			highScoreText.text = highScore.ToString ();
-			ShellText.text = "M_Shell increases!";
+			if (CLEARNo <= 19) ShellText.text = "M_Shell increases!";
 
 		} else if (StageNo == 25) {
 			highScoreText.text = highScore.ToString ();
-			ShellText.text = "C_Shell increases!";
+			if (CLEARNo <= 24) ShellText.text = "C_Shell increases!";
 		} else if (StageNo == 30) {
 			highScoreText.text = highScore.ToString ();
-			ShellText.text = "T_Shell increases!";	
+			if (CLEARNo <= 29) ShellText.text = "T_Shell increases!";	
 		} else {
 			highScoreText.text = highScore.ToString ();
 		}
