@@ -16,11 +16,13 @@ public class BGMSound : MonoBehaviour
         BGM_TitlePlan = Instantiate(BGMs, transform.position, transform.rotation);
         Source = GetComponent<AudioSource>();
         GameObject.DontDestroyOnLoad(BGM_TitlePlan);
+        // One static handler however often the scene loads; it reads only the static field.
+        SceneManager.sceneUnloaded -= OnSceneUnloaded;
         SceneManager.sceneUnloaded += OnSceneUnloaded;
     }
 
     // シーン名でメッセージを取ってくる
-    void OnSceneUnloaded(Scene PLANS)
+    static void OnSceneUnloaded(Scene PLANS)
     {
         // Tests the scene active after the unload, not the unloaded one; the music goes 0.1 s
         // later.
