@@ -208,6 +208,22 @@ public class StageSelectTests
     }
 
     [Theory]
+    [InlineData("OnEX9ButtonClicked", "EF_Snow", "EF_Fire")]
+    [InlineData("OnEX12ButtonClicked", "EF_Cloud", "EF_Bill")]
+    public void NextPlaysBothEffectsOfALateExtraStage(string button, string one, string two)
+    {
+        Host.Reset();
+        Title_EX title = Open(true);
+
+        Click(title, button);
+        title.OnNEXTButtonClicked();
+        Host.Frame();
+
+        var shown = new[] { title.EF_Storm, title.EF_Snow, title.EF_Cloud, title.EF_Fire, title.EF_Bill }.Where(e => e.activeSelf);
+        Assert.Equal(new[] { one, two }, shown.Select(e => e.name));
+    }
+
+    [Theory]
     [InlineData(false, 4, -1100f, 4)]
     [InlineData(false, 5, -650f, 5)]
     [InlineData(false, 10, -200f, 10)]
@@ -215,6 +231,7 @@ public class StageSelectTests
     [InlineData(false, 20, 700f, 20)]
     [InlineData(false, 25, 1150f, 25)]
     [InlineData(false, 30, 1150f, 30)]
+    [InlineData(false, 33, 0f, 30)]
     [InlineData(true, 30, -300f, 0)]
     [InlineData(true, 36, 0f, 6)]
     [InlineData(true, 42, 300f, 12)]
@@ -232,7 +249,7 @@ public class StageSelectTests
         Button[] buttons = list.Stage_Button;
         Assert.Equal(open, locks.Count(l => !l.activeSelf));
         Assert.All(locks.Take(open).Zip(buttons), p => Assert.True(!p.First.activeSelf && p.Second.enabled));
-        if (!ex) Assert.Equal(open, buttons.Count(b => b.enabled));
+        Assert.Equal(open, buttons.Count(b => b.enabled));
         Assert.Empty(Host.Errors);
     }
 
