@@ -78,6 +78,7 @@ public class Follow_1P : MonoBehaviour{
     void FireMethod2() {
         offset.z = offset_O.z;        
         offset.x = offset_O.x;
+        offset.y = offset_O.y;
         transform.localPosition = Player1.transform.localPosition + offset;
     }
 

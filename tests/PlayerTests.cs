@@ -206,7 +206,7 @@ public class PlayerTests
     }
 
     // J9: Fire on the aim pad shoots no faster than the interval; the turret (Follow_1P) jumps
-    // back behind the player at each shot and returns 0.2 s later.
+    // back behind the player at each shot and returns to its offset, height too, 0.2 s later.
     [Theory]
     [InlineData(typeof(PlayerController))]
     [InlineData(typeof(PlayerController_EX))]
@@ -216,6 +216,8 @@ public class PlayerTests
         var tank = player.GetComponent(controller);
         Transform turret = Get<Transform>(tank, "turret");
         Get<Transform>(tank, "muzzle").localPosition = new Vector3(0f, 0f, 10f);
+        var follow = turret.GetComponent<Follow_1P>();
+        follow.offset = follow.offset_O = new Vector3(0f, 1f, 0f);
         Host.Run(0.6f);
         Assert.Equal(0.5f, turret.GetComponent<Follow_1P>().attackInterval);
 
@@ -224,6 +226,7 @@ public class PlayerTests
         Assert.Equal(-0.2f, turret.position.z - player.transform.position.z, 3);
         Host.Run(0.22f);
         Assert.Equal(0f, turret.position.z - player.transform.position.z, 3);
+        Assert.Equal(1f, turret.position.y - player.transform.position.y, 3);
         GameObject.Find("Bullet_VS(Clone)").name = "fired";
 
         var times = Shots("Bullet_VS", 2f);
