@@ -18,8 +18,8 @@ public class Sub_Camera_XZ : MonoBehaviour
         // deltaX on either side or by deltaZ on z.
         offset_O = transform.position - target.transform.position;
         offset = offset_O;
-        offset_deltaX = offset_O.x - deltaX;
-        offset_deltaX2 = offset_O.x + deltaX;
+        offset_deltaX = offset_O.x + deltaX;
+        offset_deltaX2 = offset_O.x - deltaX;
         offset_deltaZ = offset_O.z + deltaZ;
     }
 
@@ -56,19 +56,19 @@ public class Sub_Camera_XZ : MonoBehaviour
                 offset = offset_O;
         }
         else if(bossZposition < -10 && Mathf.Abs(bossXposition / bossZposition) <= 5f){ 
-            offset.z = Mathf.SmoothDamp(offset_O.z, offset_deltaZ, ref yVelocity, smoothTime);
+            offset.z = Mathf.SmoothDamp(offset.z, offset_deltaZ, ref yVelocity, smoothTime);
         }
         else if(offset_O.z > offset.z) {
             offset.z = Mathf.SmoothDamp(offset.z, offset_O.z, ref yVelocity, smoothTime);
             }
         else if(bossXposition / bossZposition < -5f){
-            offset.x = Mathf.SmoothDamp(offset_O.x, offset_deltaX, ref yVelocity, smoothTime);
+            offset.x = Mathf.SmoothDamp(offset.x, offset_deltaX, ref yVelocity, smoothTime);
         }
         else if(offset_O.x < offset.x) {
             offset.x = Mathf.SmoothDamp(offset.x, offset_O.x, ref yVelocity, smoothTime);
         }
         else if(bossXposition / bossZposition > 5f) {
-            offset.x = Mathf.SmoothDamp(offset_O.x, offset_deltaX2, ref yVelocity, smoothTime);
+            offset.x = Mathf.SmoothDamp(offset.x, offset_deltaX2, ref yVelocity, smoothTime);
         }
         else if(offset_O.x > offset.x) {
             offset.x = Mathf.SmoothDamp(offset.x, offset_O.x, ref yVelocity, smoothTime);

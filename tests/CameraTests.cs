@@ -202,10 +202,33 @@ public class CameraTests
             cam.deltaX = 15f;
         });
         Host.Frame();
-        Assert.Equal(new Vector3(-15f, 20f, -10f), cam.transform.position);
+        Assert.Equal(new Vector3(15f, 20f, -10f), cam.transform.position);
 
         Object.Destroy(boss);
         Host.Frame(2);
         Assert.Equal(new Vector3(0f, 20f, -10f), cam.transform.position);
+    }
+
+    // Toward a boss far to the left ahead, or far aside or behind, it eases over and stays there.
+    [Theory]
+    [InlineData(-100f, 10f, -15f, -10f)]
+    [InlineData(100f, -10f, 15f, -10f)]
+    [InlineData(-100f, -10f, -15f, -10f)]
+    [InlineData(0f, -100f, 0f, -40f)]
+    public void SubCameraReachesItsShiftForABossAsideOrBehind(float bossX, float bossZ, float x, float z)
+    {
+        Host.Reset();
+        Sub_Camera_XZ cam = null;
+        Host.Build(() =>
+        {
+            cam = At("Sub Camera", new Vector3(0f, 20f, -10f), typeof(Camera), typeof(Sub_Camera_XZ)).GetComponent<Sub_Camera_XZ>();
+            cam.target = new GameObject("Player");
+            cam.BOSS = At("BOSS", new Vector3(bossX, 0f, bossZ));
+            cam.deltaX = 15f;
+            cam.deltaZ = -30f;
+        });
+        Host.Run(5f);
+        Assert.Equal(x, cam.transform.position.x, 2);
+        Assert.Equal(z, cam.transform.position.z, 2);
     }
 }
