@@ -16,6 +16,7 @@ public class ChaseCamera_XZ_VS : MonoBehaviour
     private float offset_deltaZ;
     public float smoothTime = 2.0f;
     public float yVelocity = 0.0F;
+    private float zVelocity;
 
     // Start is called before the first frame update
     void Start()
@@ -47,9 +48,9 @@ public class ChaseCamera_XZ_VS : MonoBehaviour
             {
                 if (offset_O.z > offset.z)
                 {
-                    // Both axes share one yVelocity, so each SmoothDamp call disturbs the other's
-                    // speed.
-                    offset.z = Mathf.SmoothDamp(offset.z, offset_O.z, ref yVelocity, smoothTime);
+                    // z eases with its own zVelocity, so the two SmoothDamp calls do not disturb
+                    // each other's speed.
+                    offset.z = Mathf.SmoothDamp(offset.z, offset_O.z, ref zVelocity, smoothTime);
                     offset.x = Mathf.SmoothDamp(offset.x, offset_deltaX, ref yVelocity, smoothTime);
                 }
                 else
@@ -70,7 +71,7 @@ public class ChaseCamera_XZ_VS : MonoBehaviour
 
                 if (offset_O.z > offset.z)
                 {
-                    offset.z = Mathf.SmoothDamp(offset.z, offset_O.z, ref yVelocity, smoothTime);
+                    offset.z = Mathf.SmoothDamp(offset.z, offset_O.z, ref zVelocity, smoothTime);
                     offset.x = Mathf.SmoothDamp(offset.x, offset_deltaX2, ref yVelocity, smoothTime);
                 }
                 else
@@ -88,21 +89,21 @@ public class ChaseCamera_XZ_VS : MonoBehaviour
             }
             else
             {
-                // With no steep angle and no drift left, the offset snaps straight back to the
-                // starting one.
-                offset = offset_O;
+                // With no steep angle and no x drift left, z eases back to the starting offset
+                // (x is there already and y never changes).
+                offset.z = Mathf.SmoothDamp(offset.z, offset_O.z, ref zVelocity, smoothTime);
             }
         }
         else if (z_slope < -10 && Mathf.Abs((x_slope) / (z_slope)) <= 2)
         {
-            offset.z = Mathf.SmoothDamp(offset.z, offset_deltaZ, ref yVelocity, smoothTime);
+            offset.z = Mathf.SmoothDamp(offset.z, offset_deltaZ, ref zVelocity, smoothTime);
         }
         //手前で急な時
         else if (((x_slope) / (z_slope)) < -2)
         {
             if (offset_O.z > offset.z)
             {
-                offset.z = Mathf.SmoothDamp(offset.z, offset_O.z, ref yVelocity, smoothTime);
+                offset.z = Mathf.SmoothDamp(offset.z, offset_O.z, ref zVelocity, smoothTime);
                 offset.x = Mathf.SmoothDamp(offset.x, offset_deltaX, ref yVelocity, smoothTime);
             }
             else
@@ -124,7 +125,7 @@ public class ChaseCamera_XZ_VS : MonoBehaviour
 
             if (offset_O.z > offset.z)
             {
-                offset.z = Mathf.SmoothDamp(offset.z, offset_O.z, ref yVelocity, smoothTime);
+                offset.z = Mathf.SmoothDamp(offset.z, offset_O.z, ref zVelocity, smoothTime);
                 offset.x = Mathf.SmoothDamp(offset.x, offset_deltaX2, ref yVelocity, smoothTime);
             }
             else
@@ -141,7 +142,7 @@ public class ChaseCamera_XZ_VS : MonoBehaviour
         }
         else
         {
-            offset = offset_O;
+            offset.z = Mathf.SmoothDamp(offset.z, offset_O.z, ref zVelocity, smoothTime);
         }
 
         // The camera follows player one every frame with the eased offset.

@@ -16,6 +16,7 @@ public class ChaseCamera_XZ_VS2 : MonoBehaviour
     private float offset_deltaZ;
     public float smoothTime = 2.0f;
     public float yVelocity = 0.0F;
+    private float zVelocity;
 
     // Start is called before the first frame update
     void Start()
@@ -46,7 +47,7 @@ public class ChaseCamera_XZ_VS2 : MonoBehaviour
             // the other way.
             if (offset_O.z < offset.z)
             {
-                offset.z = Mathf.SmoothDamp(offset.z, offset_O.z, ref yVelocity, smoothTime);
+                offset.z = Mathf.SmoothDamp(offset.z, offset_O.z, ref zVelocity, smoothTime);
                 offset.x = Mathf.SmoothDamp(offset.x, offset_deltaX, ref yVelocity, smoothTime);
             }
             else
@@ -67,7 +68,7 @@ public class ChaseCamera_XZ_VS2 : MonoBehaviour
 
             if (offset_O.z < offset.z)
             {
-                offset.z = Mathf.SmoothDamp(offset.z, offset_O.z, ref yVelocity, smoothTime);
+                offset.z = Mathf.SmoothDamp(offset.z, offset_O.z, ref zVelocity, smoothTime);
                 offset.x = Mathf.SmoothDamp(offset.x, offset_deltaX2, ref yVelocity, smoothTime);
             }
             else
@@ -85,19 +86,19 @@ public class ChaseCamera_XZ_VS2 : MonoBehaviour
         }
         else
         {
-            offset = offset_O;
+            offset.z = Mathf.SmoothDamp(offset.z, offset_O.z, ref zVelocity, smoothTime);
         }
         }
         else if (z_slope < -10 && Mathf.Abs((x_slope) / (z_slope)) <= 2)
         {
-            offset.z = Mathf.SmoothDamp(offset.z, offset_deltaZ, ref yVelocity, smoothTime);
+            offset.z = Mathf.SmoothDamp(offset.z, offset_deltaZ, ref zVelocity, smoothTime);
         }
         //手前で急な時
         else if (((x_slope) / (z_slope)) < -2)
         {
             if (offset_O.z < offset.z)
             {
-                offset.z = Mathf.SmoothDamp(offset.z, offset_O.z, ref yVelocity, smoothTime);
+                offset.z = Mathf.SmoothDamp(offset.z, offset_O.z, ref zVelocity, smoothTime);
                 offset.x = Mathf.SmoothDamp(offset.x, offset_deltaX, ref yVelocity, smoothTime);
             }
             else
@@ -119,7 +120,7 @@ public class ChaseCamera_XZ_VS2 : MonoBehaviour
 
             if (offset_O.z < offset.z)
             {
-                offset.z = Mathf.SmoothDamp(offset.z, offset_O.z, ref yVelocity, smoothTime);
+                offset.z = Mathf.SmoothDamp(offset.z, offset_O.z, ref zVelocity, smoothTime);
                 offset.x = Mathf.SmoothDamp(offset.x, offset_deltaX2, ref yVelocity, smoothTime);
             }
             else
@@ -136,7 +137,7 @@ public class ChaseCamera_XZ_VS2 : MonoBehaviour
         }
         else
         {
-            offset = offset_O;
+            offset.z = Mathf.SmoothDamp(offset.z, offset_O.z, ref zVelocity, smoothTime);
         }
         // Position is recomputed every frame from player two plus the eased offset.
         transform.position = Player2.transform.position + offset;

@@ -187,6 +187,32 @@ public class CameraTests
         Assert.Equal(-60f + 40f + 70f, cam2.transform.position.z, 1);
     }
 
+    // Back from the pull-back to a layout that is not steep, ahead or just behind, z eases in.
+    [Theory]
+    [InlineData(100f)]
+    [InlineData(-5f)]
+    public void VsCamerasEaseBackFromThePullBack(float z2)
+    {
+        Host.Reset();
+        GameObject p2 = null, cam1 = null, cam2 = null;
+        Host.Build(() =>
+        {
+            var p1 = At("Player1", Vector3.zero);
+            p2 = At("Player2", new Vector3(0f, 0f, -60f));
+            cam1 = At("Camera1", new Vector3(10f, 30f, -40f), typeof(Camera), typeof(ChaseCamera_XZ_VS));
+            cam2 = At("Camera2", new Vector3(10f, 30f, -20f), typeof(Camera), typeof(ChaseCamera_XZ_VS2));
+            cam1.GetComponent<ChaseCamera_XZ_VS>().Player1 = cam2.GetComponent<ChaseCamera_XZ_VS2>().Player1 = p1;
+            cam1.GetComponent<ChaseCamera_XZ_VS>().Player2 = cam2.GetComponent<ChaseCamera_XZ_VS2>().Player2 = p2;
+        });
+        Host.Run(10f);
+        p2.transform.position = new Vector3(0f, 0f, z2);
+        Host.Frame();
+        Assert.True(cam1.transform.position.z < -100f && cam2.transform.position.z - z2 > 100f);
+        Host.Run(20f);
+        Assert.Equal(-40f, cam1.transform.position.z, 1);
+        Assert.Equal(z2 + 40f, cam2.transform.position.z, 1);
+    }
+
     [Fact]
     public void SubCameraStepsAsideForABossFarToTheSideAndRestsWithoutOne()
     {
