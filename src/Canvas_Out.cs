@@ -38,8 +38,8 @@ public class Canvas_Out : MonoBehaviour
         var position = targetCamera.WorldToViewportPoint(target.position);
         var rader_position = RaderCamera.WorldToViewportPoint(target.position);
 
-        // Viewport x,y in 0..1 means on screen; z is ignored by this 2D test.
-        if (rect.Contains(position)) { icon.enabled = false; }
+        // Viewport x,y in 0..1 in front of the camera (z above 0) means on screen.
+        if (rect.Contains(position) && position.z > 0) { icon.enabled = false; }
 
         else
         {
