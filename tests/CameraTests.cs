@@ -187,11 +187,13 @@ public class CameraTests
         Assert.Equal(-60f + 40f + 70f, cam2.transform.position.z, 1);
     }
 
-    // Back from the pull-back to a layout that is not steep, ahead or just behind, z eases in.
+    // Back from the pull-back to a layout that is not steep, ahead or just behind, or steep behind,
+    // z eases in; a side shift holds.
     [Theory]
-    [InlineData(100f)]
-    [InlineData(-5f)]
-    public void VsCamerasEaseBackFromThePullBack(float z2)
+    [InlineData(0f, 100f, 10f, 10f)]
+    [InlineData(0f, -5f, 10f, 10f)]
+    [InlineData(-100f, -20f, -10f, 30f)]
+    public void VsCamerasEaseBackFromThePullBack(float x2, float z2, float x1Offset, float x2Offset)
     {
         Host.Reset();
         GameObject p2 = null, cam1 = null, cam2 = null;
@@ -205,12 +207,12 @@ public class CameraTests
             cam1.GetComponent<ChaseCamera_XZ_VS>().Player2 = cam2.GetComponent<ChaseCamera_XZ_VS2>().Player2 = p2;
         });
         Host.Run(10f);
-        p2.transform.position = new Vector3(0f, 0f, z2);
+        p2.transform.position = new Vector3(x2, 0f, z2);
         Host.Frame();
         Assert.True(cam1.transform.position.z < -100f && cam2.transform.position.z - z2 > 100f);
         Host.Run(20f);
-        Assert.Equal(-40f, cam1.transform.position.z, 1);
-        Assert.Equal(z2 + 40f, cam2.transform.position.z, 1);
+        Assert.InRange(Vector3.Distance(new Vector3(x1Offset, 30f, -40f), cam1.transform.position), 0f, 0.05f);
+        Assert.InRange(Vector3.Distance(new Vector3(x2 + x2Offset, 30f, z2 + 40f), cam2.transform.position), 0f, 0.05f);
     }
 
     [Fact]
