@@ -187,6 +187,34 @@ public class CameraTests
         Assert.Equal(-60f + 40f + 70f, cam2.transform.position.z, 1);
     }
 
+    // Back from the pull-back to a layout that is not steep, ahead or just behind, or steep behind,
+    // z eases in; a side shift holds.
+    [Theory]
+    [InlineData(0f, 100f, 10f, 10f)]
+    [InlineData(0f, -5f, 10f, 10f)]
+    [InlineData(-100f, -20f, -10f, 30f)]
+    public void VsCamerasEaseBackFromThePullBack(float x2, float z2, float x1Offset, float x2Offset)
+    {
+        Host.Reset();
+        GameObject p2 = null, cam1 = null, cam2 = null;
+        Host.Build(() =>
+        {
+            var p1 = At("Player1", Vector3.zero);
+            p2 = At("Player2", new Vector3(0f, 0f, -60f));
+            cam1 = At("Camera1", new Vector3(10f, 30f, -40f), typeof(Camera), typeof(ChaseCamera_XZ_VS));
+            cam2 = At("Camera2", new Vector3(10f, 30f, -20f), typeof(Camera), typeof(ChaseCamera_XZ_VS2));
+            cam1.GetComponent<ChaseCamera_XZ_VS>().Player1 = cam2.GetComponent<ChaseCamera_XZ_VS2>().Player1 = p1;
+            cam1.GetComponent<ChaseCamera_XZ_VS>().Player2 = cam2.GetComponent<ChaseCamera_XZ_VS2>().Player2 = p2;
+        });
+        Host.Run(10f);
+        p2.transform.position = new Vector3(x2, 0f, z2);
+        Host.Frame();
+        Assert.True(cam1.transform.position.z < -100f && cam2.transform.position.z - z2 > 100f);
+        Host.Run(20f);
+        Assert.InRange(Vector3.Distance(new Vector3(x1Offset, 30f, -40f), cam1.transform.position), 0f, 0.05f);
+        Assert.InRange(Vector3.Distance(new Vector3(x2 + x2Offset, 30f, z2 + 40f), cam2.transform.position), 0f, 0.05f);
+    }
+
     [Fact]
     public void SubCameraStepsAsideForABossFarToTheSideAndRestsWithoutOne()
     {
@@ -202,10 +230,33 @@ public class CameraTests
             cam.deltaX = 15f;
         });
         Host.Frame();
-        Assert.Equal(new Vector3(-15f, 20f, -10f), cam.transform.position);
+        Assert.Equal(new Vector3(15f, 20f, -10f), cam.transform.position);
 
         Object.Destroy(boss);
         Host.Frame(2);
         Assert.Equal(new Vector3(0f, 20f, -10f), cam.transform.position);
+    }
+
+    // Toward a boss far to the left ahead, or far aside or behind, it eases over and stays there.
+    [Theory]
+    [InlineData(-100f, 10f, -15f, -10f)]
+    [InlineData(100f, -10f, 15f, -10f)]
+    [InlineData(-100f, -10f, -15f, -10f)]
+    [InlineData(0f, -100f, 0f, -40f)]
+    public void SubCameraReachesItsShiftForABossAsideOrBehind(float bossX, float bossZ, float x, float z)
+    {
+        Host.Reset();
+        Sub_Camera_XZ cam = null;
+        Host.Build(() =>
+        {
+            cam = At("Sub Camera", new Vector3(0f, 20f, -10f), typeof(Camera), typeof(Sub_Camera_XZ)).GetComponent<Sub_Camera_XZ>();
+            cam.target = new GameObject("Player");
+            cam.BOSS = At("BOSS", new Vector3(bossX, 0f, bossZ));
+            cam.deltaX = 15f;
+            cam.deltaZ = -30f;
+        });
+        Host.Run(5f);
+        Assert.Equal(x, cam.transform.position.x, 2);
+        Assert.Equal(z, cam.transform.position.z, 2);
     }
 }
