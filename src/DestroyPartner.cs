@@ -55,14 +55,14 @@ public class DestroyPartner : MonoBehaviour
             }
             Source.PlayOneShot(kan);
 
-            // Further hits after HP reaches zero land here again, so the death effect, sound and
-            // PartnerDeadMessage can repeat during the 2 second delay.
+            // Only the hit that brings HP to zero runs the death, so further hits during the 2
+            // second delay do not repeat the death effect, sound and PartnerDeadMessage.
             if (objectHP > 0)
             {
                 GameObject explosion = (GameObject)Instantiate(effectPrefab, transform.position, Quaternion.identity);
                 Destroy(explosion, 2.0f);
             }
-            else
+            else if (objectHP == 0)
             {
                 GameObject explosion = (GameObject)Instantiate(effectPrefab2, this.transform.position, Quaternion.identity);
                 Destroy(explosion, 2.0f);
@@ -93,7 +93,7 @@ public class DestroyPartner : MonoBehaviour
                     GameObject explosion = (GameObject)Instantiate(effectPrefab, this.transform.position, Quaternion.identity);
                     Destroy(explosion, 2.0f);
                 }
-                else
+                else if (objectHP == 0)
                 {
                     GameObject explosion = (GameObject)Instantiate(effectPrefab2, this.transform.position, Quaternion.identity);
                     Destroy(explosion, 2.0f);

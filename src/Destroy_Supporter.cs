@@ -44,14 +44,14 @@ public class Destroy_Supporter : MonoBehaviour
             }
             Source.PlayOneShot(kan);
 
-            // Hits after HP reaches zero repeat the death effect and sound during the 1 second
-            // delay.
+            // Only the hit that brings HP to zero plays the death effect and sound, not the hits
+            // during the 1 second delay.
             if (objectHP > 0)
             {
                 GameObject explosion = (GameObject)Instantiate(effectPrefab, transform.position, Quaternion.identity);
                 Destroy(explosion, 2.0f);
             }
-            else
+            else if (objectHP == 0)
             {
                 GameObject explosion = (GameObject)Instantiate(effectPrefab2, transform.position, Quaternion.identity);
                 Destroy(explosion, 2.0f);
@@ -81,7 +81,7 @@ public class Destroy_Supporter : MonoBehaviour
                     GameObject explosion = (GameObject)Instantiate(effectPrefab, this.transform.position, Quaternion.identity);
                     Destroy(explosion, 2.0f);
                 }
-                else
+                else if (objectHP == 0)
                 {
                     GameObject explosion = (GameObject)Instantiate(effectPrefab2, this.transform.position, Quaternion.identity);
                     Destroy(explosion, 2.0f);
@@ -108,7 +108,7 @@ public class Destroy_Supporter : MonoBehaviour
                     GameObject explosion = (GameObject)Instantiate(effectPrefab, this.transform.position, Quaternion.identity);
                     Destroy(explosion, 2.0f);
                 }
-                else
+                else if (objectHP == 0)
                 {
                     GameObject explosion = (GameObject)Instantiate(effectPrefab2, this.transform.position, Quaternion.identity);
                     Destroy(explosion, 2.0f);
@@ -135,7 +135,7 @@ public class Destroy_Supporter : MonoBehaviour
                     GameObject explosion = (GameObject)Instantiate(effectPrefab, this.transform.position, Quaternion.identity);
                     Destroy(explosion, 2.0f);
                 }
-                else
+                else if (objectHP == 0)
                 {
                     GameObject explosion = (GameObject)Instantiate(effectPrefab2, this.transform.position, Quaternion.identity);
                     Destroy(explosion, 2.0f);

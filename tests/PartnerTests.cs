@@ -1,3 +1,4 @@
+using System.Linq;
 using StandIn;
 using UnityEngine;
 using UnityEngine.AI;
@@ -41,6 +42,7 @@ public class PartnerTests
                 d.TurretBody = turret;
                 d.Gun = gun;
                 d.effectPrefab = d.effectPrefab2 = fx;
+                d.bomb2 = Host.Asset<AudioClip>("bomb2");
             }
             else
             {
@@ -51,6 +53,7 @@ public class PartnerTests
                 d.TurretBody = turret;
                 d.Gun = gun;
                 d.effectPrefab = d.effectPrefab2 = fx;
+                d.bomb2 = Host.Asset<AudioClip>("bomb2");
                 d.Score = s.gameObject;
             }
             foe = Make("Enemy", null, "Enemy", 40f, 30f);
@@ -158,7 +161,7 @@ public class PartnerTests
 
     // DestroyPartner: the enemy's shells, or an enemy ramming faster than 100; Destroy_Supporter
     // also props and players ramming. At 0 HP the partner goes after 2 s and tells the score; the
-    // supporter goes after 1 s and tells nobody.
+    // supporter goes after 1 s and tells nobody. A second hit in that delay is no second death.
     [Theory]
     [InlineData(false, "EnemyShell", 0f, true)]
     [InlineData(false, "Enemy", 120f, true)]
@@ -174,13 +177,17 @@ public class PartnerTests
         Host.Reset();
         GameObject partner = Stage(supporter, 1, out Score score, out _);
 
-        Host.Collide(partner, Hitter(tag, speed));
+        var hitter = Hitter(tag, speed);
+        Host.Collide(partner, hitter);
+        Host.Collide(partner, hitter);
         Host.Run(supporter ? 0.98f : 1.98f);
         Assert.True(partner != null);
         Host.Run(0.04f);
 
         Assert.Equal(dies, partner == null);
         Assert.Equal(!dies || supporter, score.Partner_alive);
+        Assert.Equal(dies ? 1 : 0, Host.Sounds.Count(s => s == "bomb2"));
+        Assert.Equal(dies && !supporter ? 1 : 0, Host.Sounds.Count(s => s == "DeadPartner"));
         Assert.Empty(Host.Errors);
     }
 
