@@ -3,7 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Each qualifying hit takes one life. At 0 or below, the tank explodes and the game loads PLANS.
+/// Each qualifying hit takes one life. At 0, the tank explodes, and once the blast has had its time
+/// the game loads PLANS.
 /// </summary>
 public class PlayerHealth_NP : MonoBehaviour
 {
@@ -70,17 +71,14 @@ public class PlayerHealth_NP : MonoBehaviour
             if (life > 0){ //体力残っていたら
 			GameObject effect = Instantiate(effectPrefab1, transform.position, Quaternion.identity);
 			Destroy(effect, 2f);
-            } else { //残り体力0
+            } else if (life == 0) { //残り体力0
 				
 				Source.PlayOneShot(bomb1);
 				GameObject effect = Instantiate(effectPrefab2, transform.position, Quaternion.identity);
 				Destroy(effect, 2f);
 				
 				//ここから爆発の記述
-				 Destroy(this.gameObject, bomb1.length);
-				this.gameObject.SetActive(false);
-
-        	 	UnityEngine.SceneManagement.SceneManager.LoadScene("PLANS");
+				Invoke("LoadPLANS", bomb1.length);
 			}
 		}
 		// Every check from here on, including Player and Enemy, sits inside this speed check.
@@ -96,15 +94,12 @@ public class PlayerHealth_NP : MonoBehaviour
             if (life > 0){ 
 			GameObject effect = Instantiate(effectPrefab1, transform.position, Quaternion.identity);
 			Destroy(effect, 2f);
-			}else{
+			}else if (life == 0){
 			GameObject effect = Instantiate(effectPrefab2, transform.position, Quaternion.identity);
 			Destroy(effect, 2f);
 
 			Source.PlayOneShot(bomb1);
-			 Destroy(this.gameObject, 0.5f);
-				this.gameObject.SetActive(false);
-
-            UnityEngine.SceneManagement.SceneManager.LoadScene("PLANS");
+			Invoke("LoadPLANS", 0.5f);
 			}
 		}
 		if (other.gameObject.tag == "Player") 
@@ -118,15 +113,12 @@ public class PlayerHealth_NP : MonoBehaviour
             if (life > 0) { 
             	GameObject effect = Instantiate(effectPrefab1, transform.position, Quaternion.identity);
 				Destroy(effect, 2f);
-			}else{
+			}else if (life == 0){
 			GameObject effect = Instantiate(effectPrefab2, transform.position, Quaternion.identity);
 			Destroy(effect, 2f);
 
 			Source.PlayOneShot(bomb1);
-			 Destroy(this.gameObject, 0.5f);
-				this.gameObject.SetActive(false);
-
-       		UnityEngine.SceneManagement.SceneManager.LoadScene("PLANS");
+			Invoke("LoadPLANS", 0.5f);
 			}
 		}
 
@@ -141,20 +133,22 @@ public class PlayerHealth_NP : MonoBehaviour
             if (life > 0){ 
 			GameObject effect = Instantiate(effectPrefab1, transform.position, Quaternion.identity);
 			Destroy(effect, 2f);
-            }else{
+            }else if (life == 0){
 			GameObject effect = Instantiate(effectPrefab2, transform.position, Quaternion.identity);
 			Destroy(effect, 2f);
 
 			Source.PlayOneShot(bomb1);
-			 Destroy(this.gameObject, bomb1.length);
-				this.gameObject.SetActive(false);
-				this.gameObject.SetActive(false);
-
-        	UnityEngine.SceneManagement.SceneManager.LoadScene("PLANS");
+			Invoke("LoadPLANS", bomb1.length);
 			}
 		}
 		}
 	}
+
+	void LoadPLANS(){
+		this.gameObject.SetActive(false);
+		UnityEngine.SceneManagement.SceneManager.LoadScene("PLANS");
+	}
+
 	/// <summary>
 	/// Tints the body and turret red for 0.5 seconds. It copies the materials first so they can be
 	/// put back afterwards.

@@ -127,8 +127,10 @@ public class DeathTests
         var shell = new GameObject("EnemyShell") { tag = "EnemyShell" };
         Host.Collide(health.gameObject, shell);
         Host.Collide(health.gameObject, shell);
-        Assert.False(health.gameObject.activeSelf);
-        Host.Frame();
+        Host.Run(0.98f); // the blast (1 s long) still sounds from the tank and its effect shows
+        Assert.True(health.gameObject.activeSelf);
+        Assert.NotNull(GameObject.Find("effectPrefab2(Clone)"));
+        Host.Run(0.04f);
         Assert.Equal("PLANS", SceneManager.GetActiveScene().name);
         Assert.True(health == null);
         Assert.Empty(Host.Errors);
