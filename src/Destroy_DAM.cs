@@ -172,10 +172,11 @@ public class Destroy_DAM : MonoBehaviour
                 }
 
                 //放水が終わって津波を表示
-                else
+                else if (!Wave.activeSelf)
                 {
 
-                    // This branch runs every frame once flooding ends, until the dam is destroyed.
+                    // Once flooding ends this runs a single time: the wave it shows keeps it from
+                    // running again.
                     Wave.SetActive(true);
 
 
@@ -183,7 +184,7 @@ public class Destroy_DAM : MonoBehaviour
                     //津波の後に船
                     Ship.SetActive(true);
 
-                    // Plays Ship_Sound again on every frame of this branch, stacking one-shots.
+                    // Ship_Sound plays once, with the ship.
                     this.Source.PlayOneShot(this.Ship_Sound);
 
                 }

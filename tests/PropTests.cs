@@ -285,7 +285,7 @@ public class PropTests
         Assert.False(dam.Ship.activeSelf);
         Host.Run(0.3f);
         Assert.True(dam.Wave.activeSelf && dam.Ship.activeSelf);
-        Assert.Contains("Ship_Sound", Host.Sounds);
+        Assert.Equal(1, Host.Sounds.Count(s => s == "Ship_Sound"));
         Host.Run(10f);
         Assert.True(dam == null);
     }
