@@ -102,7 +102,7 @@ public class Destroy_DAM : MonoBehaviour
 
 
             //ダムのHPが0以下になった時
-            else
+            else if (DAM_live)
             {
                 //エフェクトを生成
                 GameObject effect = Instantiate(effectPrefab2, transform.position, Quaternion.identity);
