@@ -157,6 +157,9 @@ public class DestroyBOSS : MonoBehaviour {
 		renderer3.material.SetColor ("_Color", new Color (1f, 0f, 0f));
 		Damage = true;
 		yield return new WaitForSeconds (0.5f);
+		Destroy (renderer.material);
+		Destroy (renderer2.material);
+		Destroy (renderer3.material);
 		renderer.material = original;
 		renderer2.material = original2;
 		renderer3.material = original3;

@@ -130,6 +130,9 @@ public class DestroyPartner : MonoBehaviour
         // The flash lasts 0.2 seconds here against 0.5 for enemies.
         yield return new WaitForSeconds(0.2f);
 
+        Destroy(TankBody_r.material);
+        Destroy(TurretBody_r.material);
+        Destroy(Gun_r.material);
         TankBody_r.material = originalTankBody;
         TurretBody_r.material = originalTurretBody;
         Gun_r.material = originalGun;

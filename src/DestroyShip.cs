@@ -203,6 +203,9 @@ public class DestroyShip : MonoBehaviour     //被弾判定　HP０以下で貨�
 
         yield return new WaitForSeconds(0.5f);
 
+        Destroy(TankBody_r.material);
+        Destroy(TurretBody_r.material);
+        Destroy(Gun_r.material);
         TankBody_r.material = originalTankBody;                   //色戻す
         TurretBody_r.material = originalTurretBody;                   //色戻す
         Gun_r.material = originalGun;                   //色戻す

@@ -208,6 +208,9 @@ public class PlayerHealth_VS2 : MonoBehaviour
         // Set before the wait, so hits during these 0.5 s skip the flash but still cost life.
         Damage = true;
         yield return new WaitForSeconds(0.5f);
+        Destroy(TankBody_r.material);
+        Destroy(TurretBody_r.material);
+        Destroy(Gun_r.material);
         TankBody_r.material = originalTankBody;
         TurretBody_r.material = originalTurretBody;
         Gun_r.material = originalGun;
