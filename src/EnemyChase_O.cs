@@ -36,7 +36,7 @@ public class EnemyChase_O : MonoBehaviour
         {
             agent.destination = target3.transform.position;
         }
-        else
+        else if (target4)
         {
             agent.destination = target4.transform.position;
         }
