@@ -18,6 +18,7 @@ public class DestroyGate : MonoBehaviour
 
     //objectのHP
     public int objectHP;
+    private bool Dead;
 
     //効果音、オブジェクトが消えるときに効果音がなるまでのタイマー
     public float timeOut;
@@ -116,7 +117,7 @@ public class DestroyGate : MonoBehaviour
             }
         }
 
-        else
+        else if (!Dead)
         {
             //効果音を鳴らす
             Source.PlayOneShot(ban);
@@ -148,8 +149,9 @@ public class DestroyGate : MonoBehaviour
                 Spear1_Chase.SendMessage("hogehogeMessage");
             }
 
-            // Further collisions in the next second land in the else branch again, repeating the
-            // sound, effect and messages.
+            // Dead keeps further collisions in the next second from repeating the sound, effect
+            // and messages.
+            Dead = true;
             Destroy(gameObject,1.0f);
         }
         

@@ -10,6 +10,7 @@ public class Parent_Object : MonoBehaviour
     public AudioSource Source; //音を鳴らす
 
     public int objectHP;    //なんか消滅させる用
+    private bool Dead;
 
     public GameObject ChildObject1;
     public GameObject ChildObject2;
@@ -72,7 +73,7 @@ public class Parent_Object : MonoBehaviour
 
 
             //HPが０になったら子をDetachChildren()を用いて分離させる
-            else
+            else if (!Dead)
             {
 
                 //エフェクトを生成(Quaternion.identity：エフェクトの回転)
@@ -93,8 +94,9 @@ public class Parent_Object : MonoBehaviour
                 ChildObject2.SendMessage("ParentDeadMessage");
                 ChildObject3.SendMessage("ParentDeadMessage");
 
-                // A further fast hit within this second repeats the break and sends the messages
-                // again.
+                // Dead keeps a further fast hit within this second from repeating the break and the
+                // messages.
+                Dead = true;
                 Destroy(gameObject, 1f); //親削除
             }
 

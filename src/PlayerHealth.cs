@@ -67,7 +67,7 @@ public class PlayerHealth : MonoBehaviour
                 Destroy(effect, 2.0f);
             }
             //死んだ場合
-            else
+            else if (this.life == 0)
             {
                 Source.PlayOneShot(bomb1);
 

@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 
 /// <summary>
 /// Tracks player two's life. Each damaging contact costs one life, flashes the tank red and plays a
-/// hit sound. At zero or below, the tank explodes, the winner label shows and the selection scene
+/// hit sound. At zero, the tank explodes, the winner label shows and the selection scene
 /// loads.
 /// </summary>
 public class PlayerHealth_VS2 : MonoBehaviour
@@ -68,7 +68,7 @@ public class PlayerHealth_VS2 : MonoBehaviour
                 GameObject effect = Instantiate(effectPrefab1, transform.position, Quaternion.identity);
                 Destroy(effect, 2f);
             }
-            else
+            else if (life == 0)
             {
                 Source.PlayOneShot(bomb1);
                 GameObject effect = Instantiate(effectPrefab2, transform.position, Quaternion.identity);
@@ -100,7 +100,7 @@ public class PlayerHealth_VS2 : MonoBehaviour
                     GameObject effect = Instantiate(effectPrefab1, transform.position, Quaternion.identity);
                     Destroy(effect, 2f);
                 }
-                else
+                else if (life == 0)
                 {
                     GameObject effect = Instantiate(effectPrefab2, transform.position, Quaternion.identity);
                     Destroy(effect, 2f);
@@ -129,7 +129,7 @@ public class PlayerHealth_VS2 : MonoBehaviour
                     GameObject effect = Instantiate(effectPrefab1, transform.position, Quaternion.identity);
                     Destroy(effect, 2f);
                 }
-                else
+                else if (life == 0)
                 {
                     GameObject effect = Instantiate(effectPrefab2, transform.position, Quaternion.identity);
                     Destroy(effect, 2f);
@@ -159,7 +159,7 @@ public class PlayerHealth_VS2 : MonoBehaviour
                     GameObject effect = Instantiate(effectPrefab1, transform.position, Quaternion.identity);
                     Destroy(effect, 2f);
                 }
-                else
+                else if (life == 0)
                 {
                     GameObject effect = Instantiate(effectPrefab2, transform.position, Quaternion.identity);
                     Destroy(effect, 2f);
