@@ -55,14 +55,14 @@ public class DestroyPartner : MonoBehaviour
             }
             Source.PlayOneShot(kan);
 
-            // Further hits after HP reaches zero land here again, so the death effect, sound and
-            // PartnerDeadMessage can repeat during the 2 second delay.
+            // Only the hit that brings HP to zero runs the death, so further hits during the 2
+            // second delay do not repeat the death effect, sound and PartnerDeadMessage.
             if (objectHP > 0)
             {
                 GameObject explosion = (GameObject)Instantiate(effectPrefab, transform.position, Quaternion.identity);
                 Destroy(explosion, 2.0f);
             }
-            else
+            else if (objectHP == 0)
             {
                 GameObject explosion = (GameObject)Instantiate(effectPrefab2, this.transform.position, Quaternion.identity);
                 Destroy(explosion, 2.0f);
@@ -93,7 +93,7 @@ public class DestroyPartner : MonoBehaviour
                     GameObject explosion = (GameObject)Instantiate(effectPrefab, this.transform.position, Quaternion.identity);
                     Destroy(explosion, 2.0f);
                 }
-                else
+                else if (objectHP == 0)
                 {
                     GameObject explosion = (GameObject)Instantiate(effectPrefab2, this.transform.position, Quaternion.identity);
                     Destroy(explosion, 2.0f);
@@ -130,6 +130,9 @@ public class DestroyPartner : MonoBehaviour
         // The flash lasts 0.2 seconds here against 0.5 for enemies.
         yield return new WaitForSeconds(0.2f);
 
+        Destroy(TankBody_r.material);
+        Destroy(TurretBody_r.material);
+        Destroy(Gun_r.material);
         TankBody_r.material = originalTankBody;
         TurretBody_r.material = originalTurretBody;
         Gun_r.material = originalGun;
