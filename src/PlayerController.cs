@@ -111,6 +111,7 @@ public class PlayerController : MonoBehaviour
         // The prefab needs children "TankBody", "TurretBody" and "Muzzle", or .gameObject throws.
         Turret_Body = Turret2.transform.Find("TurretBody").gameObject;
         turret = Turret2.transform;
+        toRotation = turret.rotation;
 
         GameObject muzzlePos = Turret2.transform.Find("Muzzle").gameObject; // 親を指定してやる
         // The muzzle field holds this copy, which shells spawn from.

@@ -104,6 +104,7 @@ public class PlayerController_180526 : MonoBehaviour
         // them.
         Turret_Body = Turret2.transform.Find("TurretBody").gameObject;
         turret = Turret2.transform;
+        toRotation = turret.rotation;
 
         GameObject muzzlePos = Turret2.transform.Find("Muzzle").gameObject; // 親を指定してやる
         // The copied muzzle is what the muzzle field holds, and PlayerShotShell spawns shells from

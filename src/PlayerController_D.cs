@@ -43,6 +43,7 @@ public class PlayerController_D : MonoBehaviour
 		isRunning3 = false;
 		isRunning4 = false;
 		isRunning5 = false;
+		toRotation = turret.rotation;
 	}
 	
 	

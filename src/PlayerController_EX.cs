@@ -108,6 +108,7 @@ public class PlayerController_EX : MonoBehaviour
         GameObject Turret1 = Instantiate(Turret, Player_EX.transform.position, Player_EX.transform.rotation);
         Turret_Body = Turret1.transform.Find("TurretBody").gameObject;
         this.turret = Turret1.transform;
+        toRotation = turret.rotation;
 
         GameObject Muzzle_r = Turret1.transform.Find("Muzzle").gameObject;
 

@@ -83,6 +83,7 @@ public class PlayerController_old : MonoBehaviour
         isRunning3 = false;
         isRunning4 = false;
         isRunning5 = false;
+        toRotation = turret.rotation;
 
     }
 

@@ -78,6 +78,8 @@ public class PlayerTests
         GameObject player = Stage(controller);
         var tank = player.GetComponent(controller);
         Transform turret = Get<Transform>(tank, "turret");
+        // Until the first aim the turret keeps the rotation it was built with.
+        Assert.Equal(Quaternion.identity, turret.rotation);
 
         Host.Press(movePad);
         Host.Drag(movePad, 2f, 0f);
