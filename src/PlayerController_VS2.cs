@@ -57,9 +57,9 @@ public class PlayerController_VS2 : MonoBehaviour
 		N_Turret2 = Resources.Load("Turret_2N") as GameObject;
 
 
-		// It checks player 1's body but then loads player 2's parts, so player 2 falls back to the
-		// defaults only when player 1 has no pick.
-		if(Plans_VS.getPlayer1_TankBody() != null) {
+		// Player 2's parts come from Plans_VS when player 2 has a body picked, else from the
+		// defaults.
+		if(Plans_VS.getPlayer2_TankBody() != null) {
 			TankBody_VS2 = Plans_VS.getPlayer2_TankBody();
 			Turret_VS2 = Plans_VS.getPlayer2_Turret();
 		}else{
