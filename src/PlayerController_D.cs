@@ -19,6 +19,7 @@ public class PlayerController_D : MonoBehaviour
 	public AudioSource Source;
 	public AudioSource Source2; 
 	public AudioClip Charge;
+	private bool isCharging;
 	private Quaternion toRotation;
 	public GameObject TurretBody2;
 	public GameObject Gun2;
@@ -94,7 +95,9 @@ public class PlayerController_D : MonoBehaviour
 			// Stores the turret rotation before this frame's turn, so on release the turret snaps
 			// back to it, one frame behind.
 			toRotation = turret.rotation;
-			Source2.PlayOneShot (Charge);
+			// The charge sound starts once per drag, not again each frame.
+			if (!isCharging) Source2.PlayOneShot (Charge);
+			isCharging = true;
 			Quaternion Dir = Quaternion.LookRotation (dir2); // ドラッグ方向の向き（回転）をセット
 			
 			// The third argument is 360 * deltaTime, which usually exceeds 1, so Slerp clamps it
@@ -103,6 +106,7 @@ public class PlayerController_D : MonoBehaviour
 		}
 		if (!tc.m_Dragging) {
 			turret.rotation = toRotation;
+			isCharging = false;
 		}
 		
 		// 操作用ボタンが押され、自身の時系列 > 最後の更新時刻 + 更新間隔 であるならば

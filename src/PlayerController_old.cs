@@ -35,6 +35,7 @@ public class PlayerController_old : MonoBehaviour
 
     public AudioSource Source2; // AudioSource
     public AudioClip Charge; // AudioClip（インスペクタから登録）
+    bool isCharging;
 
     Quaternion toRotation;
 
@@ -142,7 +143,9 @@ public class PlayerController_old : MonoBehaviour
             // This is saved before turning, so on release the turret goes back to its facing from
             // the start of the last drag frame.
             toRotation = turret.rotation;
-            Source2.PlayOneShot(Charge);
+            // The charge sound starts once per drag, not again each frame.
+            if (!isCharging) Source2.PlayOneShot(Charge);
+            isCharging = true;
 
             Quaternion rotation = Quaternion.LookRotation(vec2);
             // 現在のクォータニオンと特定方向に回転するクォータニオンとの間を補間し、小さい角度の回転を行う
@@ -153,6 +156,7 @@ public class PlayerController_old : MonoBehaviour
         if (touchPad.m_Dragging == false)
         {
             turret.rotation = toRotation;
+            isCharging = false;
 
         }
 

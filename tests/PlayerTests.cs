@@ -99,6 +99,26 @@ public class PlayerTests
         Assert.DoesNotContain(Host.Errors, e => e.Contains(" " + controller.Name + "."));
     }
 
+    // The older controllers' charge sound starts once per drag past the aim pad's dead zone.
+    [Theory]
+    [InlineData(typeof(PlayerController_D))]
+    [InlineData(typeof(PlayerController_old))]
+    public void ChargeSoundPlaysOncePerAimDrag(Type controller)
+    {
+        GameObject player = Stage(controller);
+        EnemyTests.Wire(player.GetComponent(controller), "Charge", Host.Asset<AudioClip>("Charge"));
+        Host.Press(aimPad);
+        Host.Drag(aimPad, 30f, 0f);
+        Host.Run(0.5f);
+        Host.Release(aimPad);
+        Host.Frame();
+        Host.Press(aimPad);
+        Host.Drag(aimPad, 0f, 30f);
+        Host.Frame();
+
+        Assert.Equal(2, Host.Sounds.Count(s => s == "Charge"));
+    }
+
     [Fact]
     public void TankIsBuiltFromTheLoadoutOrTheDefaultParts()
     {
