@@ -134,10 +134,10 @@ public class PlayerController_180526 : MonoBehaviour
         Vector3 velocity = this.GetComponent<Rigidbody>().velocity;
 
         /***　Tankの向きを変える ***/
-        if (velocity.sqrMagnitude < 1)
+        if (velocity.x * velocity.x + velocity.z * velocity.z < 1)
         {
-            // Below a speed of 1 the hull keeps its heading, so LookRotation never gets a
-            // near-zero vector from drift.
+            // Below a horizontal speed of 1 the hull keeps its heading, so LookRotation never gets
+            // a near-zero vector from drift or a fall.
             return;
         }
 

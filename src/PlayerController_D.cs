@@ -57,8 +57,8 @@ public class PlayerController_D : MonoBehaviour
 	// 速度から向きを修正する
 	void UpdateTank() {
 		Vector3 velocity = GetComponent<Rigidbody> ().velocity; //Rigidbodyのvelocity
-		// Below a speed of 1 the hull keeps its heading, so it doesn't spin on jitter.
-		if (velocity.sqrMagnitude < 1) {
+		// Below a horizontal speed of 1 the hull keeps its heading, so it doesn't spin on jitter.
+		if (velocity.x * velocity.x + velocity.z * velocity.z < 1) {
 			return ;
 		}
 		

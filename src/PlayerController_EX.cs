@@ -130,9 +130,9 @@ public class PlayerController_EX : MonoBehaviour
         // 進行方向を向く
 
         Vector3 velocity = GetComponent<Rigidbody>().velocity;
-        // Below speed 1, heading is kept, so a nearly stopped tank does not jitter or face a zero
-        // direction.
-        if (velocity.sqrMagnitude < 1f)
+        // Below horizontal speed 1, heading is kept, so a nearly stopped or falling tank does not
+        // jitter or face a zero direction.
+        if (velocity.x * velocity.x + velocity.z * velocity.z < 1f)
         {
             return;
         }

@@ -79,9 +79,9 @@ public class PlayerController_NP : MonoBehaviour
 	{
         //  進行方向に徐々に回転するよう制限
         Vector3 velo = GetComponent<Rigidbody>().velocity; 
-        // Below a speed of 1, in squared units, the turn is skipped, so the tank keeps its facing
-        // when nearly still, and LookRotation never gets a zero vector.
-        if (velo.sqrMagnitude < 1.0f){
+        // Below a horizontal speed of 1, in squared units, the turn is skipped, so the tank keeps
+        // its facing when nearly still or falling, and LookRotation never gets a zero vector.
+        if (velo.x * velo.x + velo.z * velo.z < 1.0f){
 			return;
 		}
 		// Vertical speed is dropped so the tank only yaws and never pitches.

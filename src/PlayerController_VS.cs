@@ -107,9 +107,9 @@ public class PlayerController_VS : MonoBehaviour
 	{
         //  進行方向に徐々に回転するよう制限
         Vector3 velo = GetComponent<Rigidbody>().velocity; 
-        // When the squared speed is under 1, the turn is skipped, so LookRotation never gets a
-        // near-zero vector.
-        if (velo.sqrMagnitude < 1.0f){
+        // When the squared horizontal speed is under 1, the turn is skipped, so LookRotation never
+        // gets a near-zero vector.
+        if (velo.x * velo.x + velo.z * velo.z < 1.0f){
 			return;
 		}
 		Vector3 newDir = new Vector3(velo.x,0,velo.z);

@@ -103,9 +103,9 @@ public class PlayerController_VS2 : MonoBehaviour
 	{
         //  進行方向に徐々に回転するよう制限
         Vector3 velo = GetComponent<Rigidbody>().velocity; 
-        // Below a squared speed of 1 the facing is held, and LookRotation is never given a zero
-        // vector.
-        if (velo.sqrMagnitude < 1.0f){
+        // Below a squared horizontal speed of 1 the facing is held, and LookRotation is never given
+        // a zero vector.
+        if (velo.x * velo.x + velo.z * velo.z < 1.0f){
 			return;
 		}
 		Vector3 newDir = new Vector3(velo.x,0,velo.z);

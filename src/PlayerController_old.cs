@@ -99,9 +99,9 @@ public class PlayerController_old : MonoBehaviour
     void UpdateTank()
     {
         Vector3 velocity = GetComponent<Rigidbody>().velocity;
-        // Below 1 unit per second the heading is kept, which also keeps LookRotation off a zero
-        // vector.
-        if (velocity.sqrMagnitude < 1.0f)
+        // Below 1 unit per second across the ground the heading is kept, which also keeps
+        // LookRotation off a zero vector.
+        if (velocity.x * velocity.x + velocity.z * velocity.z < 1.0f)
         {
             return;
         }
