@@ -111,6 +111,7 @@ public class PlayerController : MonoBehaviour
         // The prefab needs children "TankBody", "TurretBody" and "Muzzle", or .gameObject throws.
         Turret_Body = Turret2.transform.Find("TurretBody").gameObject;
         turret = Turret2.transform;
+        toRotation = turret.rotation;
 
         GameObject muzzlePos = Turret2.transform.Find("Muzzle").gameObject; // 親を指定してやる
         // The muzzle field holds this copy, which shells spawn from.
@@ -139,10 +140,10 @@ public class PlayerController : MonoBehaviour
         Vector3 velocity = this.GetComponent<Rigidbody>().velocity;
 
         /***　Tankの向きを変える ***/
-        if (velocity.sqrMagnitude < 1)
+        if (velocity.x * velocity.x + velocity.z * velocity.z < 1)
         {
-            // Below a speed of 1 the hull keeps its heading, so LookRotation never gets a
-            // near-zero vector.
+            // Below a horizontal speed of 1 the hull keeps its heading, so LookRotation never gets
+            // a near-zero vector.
             return;
         }
 

@@ -104,6 +104,7 @@ public class PlayerController_180526 : MonoBehaviour
         // them.
         Turret_Body = Turret2.transform.Find("TurretBody").gameObject;
         turret = Turret2.transform;
+        toRotation = turret.rotation;
 
         GameObject muzzlePos = Turret2.transform.Find("Muzzle").gameObject; // 親を指定してやる
         // The copied muzzle is what the muzzle field holds, and PlayerShotShell spawns shells from
@@ -133,10 +134,10 @@ public class PlayerController_180526 : MonoBehaviour
         Vector3 velocity = this.GetComponent<Rigidbody>().velocity;
 
         /***　Tankの向きを変える ***/
-        if (velocity.sqrMagnitude < 1)
+        if (velocity.x * velocity.x + velocity.z * velocity.z < 1)
         {
-            // Below a speed of 1 the hull keeps its heading, so LookRotation never gets a
-            // near-zero vector from drift.
+            // Below a horizontal speed of 1 the hull keeps its heading, so LookRotation never gets
+            // a near-zero vector from drift or a fall.
             return;
         }
 

@@ -108,6 +108,7 @@ public class PlayerController_EX : MonoBehaviour
         GameObject Turret1 = Instantiate(Turret, Player_EX.transform.position, Player_EX.transform.rotation);
         Turret_Body = Turret1.transform.Find("TurretBody").gameObject;
         this.turret = Turret1.transform;
+        toRotation = turret.rotation;
 
         GameObject Muzzle_r = Turret1.transform.Find("Muzzle").gameObject;
 
@@ -129,9 +130,9 @@ public class PlayerController_EX : MonoBehaviour
         // 進行方向を向く
 
         Vector3 velocity = GetComponent<Rigidbody>().velocity;
-        // Below speed 1, heading is kept, so a nearly stopped tank does not jitter or face a zero
-        // direction.
-        if (velocity.sqrMagnitude < 1f)
+        // Below horizontal speed 1, heading is kept, so a nearly stopped or falling tank does not
+        // jitter or face a zero direction.
+        if (velocity.x * velocity.x + velocity.z * velocity.z < 1f)
         {
             return;
         }

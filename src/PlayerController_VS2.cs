@@ -57,9 +57,9 @@ public class PlayerController_VS2 : MonoBehaviour
 		N_Turret2 = Resources.Load("Turret_2N") as GameObject;
 
 
-		// It checks player 1's body but then loads player 2's parts, so player 2 falls back to the
-		// defaults only when player 1 has no pick.
-		if(Plans_VS.getPlayer1_TankBody() != null) {
+		// Player 2's parts come from Plans_VS when player 2 has a body picked, else from the
+		// defaults.
+		if(Plans_VS.getPlayer2_TankBody() != null) {
 			TankBody_VS2 = Plans_VS.getPlayer2_TankBody();
 			Turret_VS2 = Plans_VS.getPlayer2_Turret();
 		}else{
@@ -103,9 +103,9 @@ public class PlayerController_VS2 : MonoBehaviour
 	{
         //  進行方向に徐々に回転するよう制限
         Vector3 velo = GetComponent<Rigidbody>().velocity; 
-        // Below a squared speed of 1 the facing is held, and LookRotation is never given a zero
-        // vector.
-        if (velo.sqrMagnitude < 1.0f){
+        // Below a squared horizontal speed of 1 the facing is held, and LookRotation is never given
+        // a zero vector.
+        if (velo.x * velo.x + velo.z * velo.z < 1.0f){
 			return;
 		}
 		Vector3 newDir = new Vector3(velo.x,0,velo.z);

@@ -35,6 +35,7 @@ public class PlayerController_old : MonoBehaviour
 
     public AudioSource Source2; // AudioSource
     public AudioClip Charge; // AudioClip（インスペクタから登録）
+    bool isCharging;
 
     Quaternion toRotation;
 
@@ -83,6 +84,7 @@ public class PlayerController_old : MonoBehaviour
         isRunning3 = false;
         isRunning4 = false;
         isRunning5 = false;
+        toRotation = turret.rotation;
 
     }
 
@@ -97,9 +99,9 @@ public class PlayerController_old : MonoBehaviour
     void UpdateTank()
     {
         Vector3 velocity = GetComponent<Rigidbody>().velocity;
-        // Below 1 unit per second the heading is kept, which also keeps LookRotation off a zero
-        // vector.
-        if (velocity.sqrMagnitude < 1.0f)
+        // Below 1 unit per second across the ground the heading is kept, which also keeps
+        // LookRotation off a zero vector.
+        if (velocity.x * velocity.x + velocity.z * velocity.z < 1.0f)
         {
             return;
         }
@@ -141,7 +143,9 @@ public class PlayerController_old : MonoBehaviour
             // This is saved before turning, so on release the turret goes back to its facing from
             // the start of the last drag frame.
             toRotation = turret.rotation;
-            Source2.PlayOneShot(Charge);
+            // The charge sound starts once per drag, not again each frame.
+            if (!isCharging) Source2.PlayOneShot(Charge);
+            isCharging = true;
 
             Quaternion rotation = Quaternion.LookRotation(vec2);
             // 現在のクォータニオンと特定方向に回転するクォータニオンとの間を補間し、小さい角度の回転を行う
@@ -152,6 +156,7 @@ public class PlayerController_old : MonoBehaviour
         if (touchPad.m_Dragging == false)
         {
             turret.rotation = toRotation;
+            isCharging = false;
 
         }
 

@@ -78,6 +78,8 @@ public class PlayerTests
         GameObject player = Stage(controller);
         var tank = player.GetComponent(controller);
         Transform turret = Get<Transform>(tank, "turret");
+        // Until the first aim the turret keeps the rotation it was built with.
+        Assert.Equal(Quaternion.identity, turret.rotation);
 
         Host.Press(movePad);
         Host.Drag(movePad, 2f, 0f);
@@ -95,6 +97,26 @@ public class PlayerTests
         Assert.True(Vector3.Dot(turret.forward, Vector3.right) > 0.99f);
         // The turret prefab's Follow_1P looks for a PlayerController until its first 0.5 s are up.
         Assert.DoesNotContain(Host.Errors, e => e.Contains(" " + controller.Name + "."));
+    }
+
+    // The older controllers' charge sound starts once per drag past the aim pad's dead zone.
+    [Theory]
+    [InlineData(typeof(PlayerController_D))]
+    [InlineData(typeof(PlayerController_old))]
+    public void ChargeSoundPlaysOncePerAimDrag(Type controller)
+    {
+        GameObject player = Stage(controller);
+        EnemyTests.Wire(player.GetComponent(controller), "Charge", Host.Asset<AudioClip>("Charge"));
+        Host.Press(aimPad);
+        Host.Drag(aimPad, 30f, 0f);
+        Host.Run(0.5f);
+        Host.Release(aimPad);
+        Host.Frame();
+        Host.Press(aimPad);
+        Host.Drag(aimPad, 0f, 30f);
+        Host.Frame();
+
+        Assert.Equal(2, Host.Sounds.Count(s => s == "Charge"));
     }
 
     [Fact]
