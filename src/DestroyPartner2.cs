@@ -23,8 +23,8 @@ public class DestroyPartner2 : MonoBehaviour
 
     public bool Damage;
     /// <summary>
-    /// Health at or below zero destroys the object half a second later, so hits in that window
-    /// count down again and replay the final effects.
+    /// Health at zero destroys the object half a second later; hits in that window count down
+    /// again but do not replay the final effects.
     /// </summary>
     public int objectHP;
 
@@ -50,7 +50,7 @@ public class DestroyPartner2 : MonoBehaviour
                 // Hit effects are removed after 2 seconds.
                 Destroy(effect, 2.0f);//この数字は操作を受けるオブジェクトを壊した時の爆発時間
             }
-            else
+            else if (this.objectHP == 0)
             {
                 GameObject effectM = Instantiate(effectPrefab2, this.transform.position, Quaternion.identity);
                 Destroy(effectM, 2.0f);//操作を受けるオブジェクトを壊した時の爆発時間
@@ -73,7 +73,7 @@ public class DestroyPartner2 : MonoBehaviour
                     GameObject effect = Instantiate(effectPrefab, this.transform.position, Quaternion.identity);
                     Destroy(effect, 2.0f);//この数字は操作を受けるオブジェクトを壊した時の爆発時間
                 }
-                else
+                else if (this.objectHP == 0)
                 {
                     GameObject effectM = Instantiate(effectPrefab2, this.transform.position, Quaternion.identity);
                     Destroy(effectM, 2.0f);//操作を受けるオブジェクトを壊した時の爆発時間
@@ -99,7 +99,7 @@ public class DestroyPartner2 : MonoBehaviour
                     GameObject effect = Instantiate(effectPrefab2, this.transform.position, Quaternion.identity);
                     Destroy(effect, 2.0f);//この数字は操作を受けるオブジェクトを壊した時の爆発時間
                 }
-                else
+                else if (this.objectHP == 0)
                 {
                     GameObject effectM = Instantiate(effectPrefab2, this.transform.position, Quaternion.identity);
                     Destroy(effectM, 2.0f);//操作を受けるオブジェクトを壊した時の爆発時間
@@ -122,7 +122,7 @@ public class DestroyPartner2 : MonoBehaviour
                     GameObject effect = Instantiate(effectPrefab, this.transform.position, Quaternion.identity);
                     Destroy(effect, 2.0f);//この数字は操作を受けるオブジェクトを壊した時の爆発時間
                 }
-                else
+                else if (this.objectHP == 0)
                 {
                     GameObject effectM = Instantiate(effectPrefab2, this.transform.position, Quaternion.identity);
                     Destroy(effectM, 2.0f);//操作を受けるオブジェクトを壊した時の爆発時間

@@ -72,7 +72,7 @@ public class PlayerHealth_EX : MonoBehaviour
 
                 Destroy(effect, 2f);
             }
-            else
+            else if (life == 0)
             {
                 Source.PlayOneShot(bomb1);
 

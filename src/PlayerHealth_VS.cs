@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Each qualifying hit takes one life. At 0 or below, the tank stops, shows the result for 3
+/// Each qualifying hit takes one life. At 0, the tank stops, shows the result for 3
 /// seconds, then PLANS_VS loads.
 /// </summary>
 public class PlayerHealth_VS : MonoBehaviour
@@ -75,15 +75,15 @@ public class PlayerHealth_VS : MonoBehaviour
             if (life > 0){ //体力残っていたら
 			GameObject effect = Instantiate(effectPrefab1, transform.position, Quaternion.identity);
 			Destroy(effect, 2f);
-            } else { //残り体力0
+            } else if (life == 0) { //残り体力0
 				Source.PlayOneShot(bomb1);
 				GameObject effect = Instantiate(effectPrefab2, transform.position, Quaternion.identity);
 				Destroy(effect, 2f);
 				
 				//ここから爆発の記述
 				GetComponent<Rigidbody>().velocity = new Vector3(0,0,0);
-				// Hits during those 3 seconds can start this coroutine again, since nothing here
-				// blocks a second start.
+				// Only the hit that brings life to 0 starts this coroutine, so hits during those 3
+				// seconds start no second one.
 				StartCoroutine (DeadCoroutine());
 			}
 		}
@@ -100,7 +100,7 @@ public class PlayerHealth_VS : MonoBehaviour
             if (life > 0){ 
 			GameObject effect = Instantiate(effectPrefab1, transform.position, Quaternion.identity);
 			Destroy(effect, 2f);
-			}else{
+			}else if (life == 0){
                 GameObject effect = Instantiate(effectPrefab2, transform.position, Quaternion.identity);
 			Destroy(effect, 2f);
 
@@ -121,7 +121,7 @@ public class PlayerHealth_VS : MonoBehaviour
             if (life > 0) { 
             	GameObject effect = Instantiate(effectPrefab1, transform.position, Quaternion.identity);
 				Destroy(effect, 2f);
-			}else{
+			}else if (life == 0){
                 GameObject effect = Instantiate(effectPrefab2, transform.position, Quaternion.identity);
 			Destroy(effect, 2f);
 
@@ -143,7 +143,7 @@ public class PlayerHealth_VS : MonoBehaviour
             if (life > 0){ 
 			GameObject effect = Instantiate(effectPrefab1, transform.position, Quaternion.identity);
 			Destroy(effect, 2f);
-            }else{
+            }else if (life == 0){
                 GameObject effect = Instantiate(effectPrefab2, transform.position, Quaternion.identity);
 			Destroy(effect, 2f);
 

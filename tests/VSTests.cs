@@ -121,6 +121,7 @@ public class VSTests
             d2.TurretBody = Part(m.Partner2, "Turret");
             d2.Gun = Part(m.Partner2, "Gun");
             d2.effectPrefab = d2.effectPrefab2 = fx;
+            d2.bomb2 = Host.Asset<AudioClip>("bomb2");
 
             var chase = m.Partner1.AddComponent<PatnerChase_VS>();
             m.Partner1.AddComponent<NavMeshAgent>();
@@ -307,7 +308,9 @@ public class VSTests
         var shell = Make("Shell", null, "Shell");
         Host.Collide(m.Partner2, shell);
         Host.Collide(m.Partner2, shell);
+        Host.Collide(m.Partner2, shell);
         Assert.True(Host.RunUntil(() => m.Partner2 == null, 0.6f));
+        Assert.Single(Host.Sounds, "bomb2");
         Host.Trigger(m.Radar1, m.P1, Contact.Stay);
         Assert.True(Faces(m.Partner1, m.P2));
         Host.Frame();
