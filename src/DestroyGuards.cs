@@ -197,6 +197,9 @@ public class DestroyGuards : MonoBehaviour
 
         yield return new WaitForSeconds(0.5f);
 
+        Destroy(TankBody_r.material);
+        Destroy(TurretBody_r.material);
+        Destroy(Gun_r.material);
         //ダメージ前の色に戻す
         TankBody_r.material = originalTankBody;
         TurretBody_r.material = originalTurretBody;

@@ -171,6 +171,9 @@ public class Destroy_Supporter : MonoBehaviour
         Damage = true;
         yield return new WaitForSeconds(0.2f);
 
+        Destroy(TankBody_r.material);
+        Destroy(TurretBody_r.material);
+        Destroy(Gun_r.material);
         TankBody_r.material = originalTankBody;
         TurretBody_r.material = originalTurretBody;
         Gun_r.material = originalGun;

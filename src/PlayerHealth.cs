@@ -189,6 +189,9 @@ public class PlayerHealth : MonoBehaviour
         yield return new WaitForSeconds(0.5f);
 
 
+        Destroy(TankBody_r.material);
+        Destroy(TurretBody_r.material);
+        Destroy(Gun_r.material);
         TankBody_r.material = originalTankBody;
         TurretBody_r.material = originalTurretBody;
         Gun_r.material = originalGun;

@@ -192,6 +192,9 @@ public class PlayerHealth_EX : MonoBehaviour
         Damage = true;
 
         yield return new WaitForSeconds(0.5f);
+        Destroy(TankBody_r.material);
+        Destroy(TurretBody_r.material);
+        Destroy(Gun_r.material);
         TankBody_r.material = originalTankBody;
         TurretBody_r.material = originalTurretBody;
         Gun_r.material = originalGun;

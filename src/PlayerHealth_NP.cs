@@ -168,6 +168,8 @@ public class PlayerHealth_NP : MonoBehaviour
 
 				yield return new WaitForSeconds (0.5f);
 
+				Destroy (TankBody_r.material);
+				Destroy (TurretBody_r.material);
 				// Assigning the copies replaces the red instance materials rather than resetting
 				// the colour.
 				TankBody_r.material = originalTankBody;

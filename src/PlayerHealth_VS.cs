@@ -192,6 +192,9 @@ public class PlayerHealth_VS : MonoBehaviour
 
 				yield return new WaitForSeconds (0.5f);
 
+				Destroy (TankBody_r.material);
+				Destroy (TurretBody_r.material);
+				Destroy (Gun_r.material);
 				// 色を元に戻す
 				TankBody_r.material = originalTankBody;
 				TurretBody_r.material = originalTurretBody;
