@@ -23,7 +23,7 @@ public class Chimney_Shott : MonoBehaviour
     void OnCollisionEnter(Collision other)
     {
         // Only impacts faster than 30 units/s push the other body.
-        if (other.relativeVelocity.magnitude > 30)
+        if (other.relativeVelocity.magnitude > 30 && other.rigidbody != null)
         {
             other.rigidbody.AddForce(transform.forward * force);
         }

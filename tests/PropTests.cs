@@ -169,6 +169,10 @@ public class PropTests
         tank.velocity = new Vector3(0f, 0f, -speed - 5f);
         Host.Collide(part.gameObject, tank.gameObject);
         Assert.Equal(-speed - 5f + 1000f * Time.fixedDeltaTime, tank.velocity.z, 3);
+        // Falling fast onto the ground, which has no Rigidbody.
+        part.GetComponent<Rigidbody>().velocity = new Vector3(0f, -speed - 5f, 0f);
+        Host.Collide(part.gameObject, new GameObject("Ground"));
+        Assert.Empty(Host.Errors);
     }
 
     [Theory]
