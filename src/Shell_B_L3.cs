@@ -11,6 +11,7 @@ public class Shell_B_L3 : MonoBehaviour
     public float speed;
     public float Bomber_size;
     public int objectHP;
+    bool Bom_On;
     void Start()
     {
         GetComponent<Rigidbody>().velocity = transform.forward * speed;
@@ -21,7 +22,7 @@ public class Shell_B_L3 : MonoBehaviour
     }
     /// <summary>
     /// Hits from "Shell" or "EnemyShell" objects each cost one HP; at 0 or less, a collision with
-    /// any tag starts Bom.
+    /// any tag starts Bom, unless the shell has already blasted.
     /// </summary>
     void OnCollisionEnter(Collision collision)
     {
@@ -34,8 +35,9 @@ public class Shell_B_L3 : MonoBehaviour
             objectHP--;
         }
         // Example: objectHP 2 detonates on the second shell hit, before the fuse runs out.
-        if(objectHP <= 0)
+        if(objectHP <= 0 && !Bom_On)
         {
+            Bom_On = true;
             IEnumerator coroutine = Bom();
             StartCoroutine(coroutine);
         }
@@ -63,13 +65,14 @@ public class Shell_B_L3 : MonoBehaviour
         Destroy(this.gameObject, 1.0f);
     }
     /// <summary>
-    /// This fuse runs whether or not Bom already ran; zeroing objectHP makes any later collision
-    /// start Bom again.
+    /// The fuse blasts only if Bom has not already; either way the shell blasts once.
     /// </summary>
     IEnumerator Pwait()
     {
         yield return null;
         yield return new WaitForSeconds(2.0f);
+        if (Bom_On) yield break;
+        Bom_On = true;
         objectHP = 0;
         gameObject.tag = "Shell";
         Source.PlayOneShot(kaze);

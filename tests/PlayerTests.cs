@@ -363,7 +363,7 @@ public class PlayerTests
     }
 
     // A B shell bursts 2 s after firing: it becomes a "Shell" with a blast-sized box, and goes 1.5
-    // s later; the level-3 one bursts at once when a shell hits it.
+    // s later; the level-3 one bursts at once when a shell hits it. Either bursts once.
     [Theory]
     [InlineData(typeof(Shell_B), false)]
     [InlineData(typeof(Shell_B_L3), true)]
@@ -379,15 +379,18 @@ public class PlayerTests
         EnemyTests.Wire(s, "Bomber_size", 8f);
         EnemyTests.Wire(s, "objectHP", 1);
         EnemyTests.Wire(s, "effectPrefab", Host.Asset<GameObject>("Blast"));
+        EnemyTests.Wire(s, "kaze", Host.Asset<AudioClip>("kaze"));
         Host.Frame();
 
-        if (hit) Host.Collide(shell, new GameObject("EnemyShell") { tag = "EnemyShell" });
+        if (hit) { Host.Run(1f); Host.Collide(shell, new GameObject("EnemyShell") { tag = "EnemyShell" }); }
         else Host.Run(2.05f);
 
         Assert.Equal("Shell", shell.tag);
         Assert.Equal(8f, shell.GetComponent<BoxCollider>().size.x);
+        Host.Collide(shell, new GameObject("Rock"));
         Host.Run(1.6f);
         Assert.True(shell == null);
+        Assert.Single(Host.Sounds, "kaze");
     }
 
     [Fact]
