@@ -8,6 +8,7 @@ public class BomberEffect : MonoBehaviour
     public AudioClip bomber;
     public AudioSource Source;
     public int objectHP;
+    bool Bom_On;
     // Start is called before the first frame update
     void Start()
     {
@@ -19,8 +20,9 @@ public class BomberEffect : MonoBehaviour
         // Any collision, whatever its tag, costs one HP; with objectHP already 0 or less, the
         // first collision detonates.
         objectHP--;
-        if (objectHP <= 0)
+        if (objectHP <= 0 && !Bom_On)
         {
+            Bom_On = true;
             BoxCollider Bomber = GetComponent<BoxCollider>();
             Bomber.size = new Vector3(4f, 4f, 4f);
             IEnumerator coroutine = Bomberwait();

@@ -9,6 +9,7 @@ public class BomberEffect_E : MonoBehaviour
     public AudioClip bomber;
     public AudioSource Source;
     public int objectHP;
+    bool Bom_On;
     // Start is called before the first frame update
     void Start()
     {
@@ -22,8 +23,9 @@ public class BomberEffect_E : MonoBehaviour
     void OnCollisionEnter(Collision other)
     {
         objectHP--;
-        if (objectHP <= 0)
+        if (objectHP <= 0 && !Bom_On)
         {
+            Bom_On = true;
             BoxCollider Bomber = GetComponent<BoxCollider>();
             Bomber.size = new Vector3(3f, 3f, 3f);
             IEnumerator coroutine = Bomberwait();

@@ -443,7 +443,8 @@ public class EnemyTests
         Assert.Equal(new Vector3(1f, 1f, 1f), mine.GetComponent<BoxCollider>().size);
         Host.Collide(mine.gameObject, crate);
         Assert.Equal(new Vector3(3f, 3f, 3f), mine.GetComponent<BoxCollider>().size);
-        Assert.Contains("bomber", Host.Sounds);
+        Host.Collide(mine.gameObject, crate);
+        Assert.Single(Host.Sounds, "bomber");
         Host.Frame();
         Assert.Equal("EnemyShell", mine.tag);
         Host.Run(0.1f);

@@ -206,6 +206,7 @@ public class PropTests
         Host.Frame();
 
         Hit(bomb.gameObject, "Enemy", 1f);
+        Hit(bomb.gameObject, "Enemy", 1f);
         Assert.Equal(new Vector3(4f, 4f, 4f), bomb.GetComponent<BoxCollider>().size);
         Assert.Equal(new[] { "bomber" }, Host.Sounds);
         Host.Frame(2);
