@@ -116,8 +116,8 @@ public class PlayerChase_C_P : MonoBehaviour
             timeElapsed += Time.deltaTime;
             if (timeElapsed >= timeOut)
             {
-                // Charge is never set back to false except by ChargeOff, and timeElapsed is never
-                // reset, so later lock-ons charge at once.
+                // Charge is never set back to false except by ChargeOff; timeElapsed restarts when
+                // the enemy leaves, so each lock-on counts down again.
                 Charge = true;
             }
 
@@ -137,6 +137,7 @@ public class PlayerChase_C_P : MonoBehaviour
         if (other.CompareTag("Enemy"))
         {
             Lock_On = false;
+            timeElapsed = 0;
 
             // Multiple exits during a charge start overlapping restores.
             if (Charge)

@@ -107,8 +107,8 @@ public class PlayerChase_C_P_L3 : MonoBehaviour
     }
 
     /// <summary>
-    /// timeElapsed is never reset here, so after one full count a later lock-on re-arms Charge on
-    /// its first frame.
+    /// timeElapsed counts while locked on and restarts when the enemy leaves, so each lock-on
+    /// counts down in full.
     /// </summary>
     private void Update()
     {
@@ -140,6 +140,7 @@ public class PlayerChase_C_P_L3 : MonoBehaviour
         if (other.CompareTag("Enemy"))
         {
             Lock_On = false;
+            timeElapsed = 0;
             if (Charge)
             {
                 // Each exit while armed starts its own coroutine, so several restores can overlap.

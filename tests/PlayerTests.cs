@@ -452,6 +452,13 @@ public class PlayerTests
         Assert.False(lance.activeSelf);
         Assert.Equal("Player", player.tag);
         Assert.Equal(30f, tank.maxSpeed);
+
+        // The next lock-on counts down from the start again.
+        Host.Trigger(radar, enemy);
+        Host.Run(0.3f);
+        Host.Trigger(radar, enemy, Contact.Exit);
+        Host.Trigger(radar, enemy);
+        Assert.False(lance.activeSelf);
         Assert.Empty(Host.Errors);
     }
 
