@@ -36,8 +36,7 @@ public class PatnerChase_C_P : MonoBehaviour
     public NavMeshAgent agent;
 
     /// <summary>
-    /// Starts at 0.2 s and is never reset, so after the first charge later lock-ons charge
-    /// immediately.
+    /// Starts at 0.2 s and restarts from 0 when the enemy leaves, so each lock-on counts down.
     /// </summary>
     public float timeElapsed=0.2f;
 
@@ -106,6 +105,7 @@ public class PatnerChase_C_P : MonoBehaviour
         if (other.CompareTag("Enemy"))
         {
             Lock_On = false;
+            timeElapsed = 0;
 
             // Each exit during a charge starts its own 3 s restore, so several can overlap.
             if (Charge)

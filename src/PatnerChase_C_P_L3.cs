@@ -36,7 +36,7 @@ public class PatnerChase_C_P_L3 : MonoBehaviour
     public NavMeshAgent agent;
 
     /// <summary>
-    /// Not reset after a charge, so later lock-ons charge at once.
+    /// Restarts from 0 when the enemy leaves, so each lock-on counts down.
     /// </summary>
     public float timeElapsed = 0.2f;
 
@@ -105,6 +105,7 @@ public class PatnerChase_C_P_L3 : MonoBehaviour
         if (other.CompareTag("Enemy"))
         {
             Lock_On = false;
+            timeElapsed = 0;
 
             // Overlapping exits start overlapping 3 s restores.
             if (Charge)

@@ -104,6 +104,12 @@ public class PartnerTests
         Assert.True(agent.destination == enemy.transform.position);
         Host.Collide(charge, enemy);
         Assert.True(Vector3.Dot(enemy.GetComponent<Rigidbody>().velocity, charge.transform.forward) > 0f);
+        // Restored 3 s after the enemy leaves, the next lock-on counts down again.
+        Host.Trigger(charge, enemy, Contact.Exit);
+        Host.Run(3.1f);
+        Host.Trigger(charge, enemy);
+        Host.Frame();
+        Assert.False(c.Charge);
 
         var shell = Hitter("EnemyShell", 0f);
         Host.Collide(partner, shell);
@@ -120,7 +126,8 @@ public class PartnerTests
     }
 
     // The L3 charge: an enemy entering before the lock has lasted timeOut is not charged; once
-    // charged, the lance and shield show, and 3 s after the enemy leaves all is as before.
+    // charged, the lance and shield show, and 3 s after the enemy leaves all is as before, the
+    // lock-on count too.
     [Fact]
     public void L3ChargeWaitsForTheLockAndRestoresAfterTheEnemyLeaves()
     {
@@ -152,6 +159,9 @@ public class PartnerTests
         Assert.Equal("Player", partner.tag);
         Assert.Equal(10f, agent.speed);
         Assert.False(lance.activeSelf || shield.activeSelf);
+        Assert.False(c.Charge);
+        Host.Trigger(charge, enemy);
+        Host.Frame();
         Assert.False(c.Charge);
         Assert.Empty(Host.Errors);
     }
