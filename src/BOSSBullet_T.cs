@@ -15,6 +15,7 @@ public class BOSSBullet_T : MonoBehaviour
     public AudioClip cannon2;
     public Rigidbody EnemyshellRb;
     private GameObject target;
+    private bool Shott_On;
 
     // Use this for initialization
     void Start()
@@ -48,11 +49,16 @@ public class BOSSBullet_T : MonoBehaviour
     void Update()
     {
         timeElapsed += Time.deltaTime;
-        // Once Fair2_time has passed, this block runs on every later frame.
+        // Once Fair2_time has passed, this block runs on every later frame; the sound only on the
+        // first.
         if (timeElapsed >= Fair2_time)
         {
             EnemyshellRb.AddForce(transform.forward * shotSpeed);
-            Source.PlayOneShot(cannon2);
+            if (!Shott_On)
+            {
+                Shott_On = true;
+                Source.PlayOneShot(cannon2);
+            }
             Destroy(gameObject, BulletDestroy);
         }
     }	

@@ -15,6 +15,7 @@ public class PlayerBullet_T : MonoBehaviour
     public AudioClip cannon2;
     public Rigidbody EnemyshellRb;
     GameObject target;
+    bool Shott_On;
 
     void Start()
     {
@@ -43,12 +44,16 @@ public class PlayerBullet_T : MonoBehaviour
     void Update()
     {
         timeElapsed += Time.deltaTime;
-        // timeElapsed is never reset here, so force and sound repeat every frame until the object
-        // is removed BulletDestroy seconds later.
+        // timeElapsed is never reset here, so the force repeats every frame until the object is
+        // removed BulletDestroy seconds later; the sound plays on the first of them.
         if (timeElapsed >= Fair2_time)
         {
             EnemyshellRb.AddForce(transform.forward * shotSpeed);
-            Source.PlayOneShot(cannon2);
+            if (!Shott_On)
+            {
+                Shott_On = true;
+                Source.PlayOneShot(cannon2);
+            }
             Destroy(this.gameObject, BulletDestroy);
         }
     }

@@ -325,6 +325,7 @@ public class BossTests
         Assert.Contains("cannon2", Host.Sounds);
         Host.Run(2f);
         Assert.True(shell == null);
+        Assert.Single(Host.Sounds, "cannon2");
         Assert.Empty(Host.Errors);
     }
 

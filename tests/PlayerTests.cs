@@ -362,6 +362,23 @@ public class PlayerTests
         Assert.Empty(Host.Errors);
     }
 
+    [Fact]
+    public void TShellFliesAfterItsDelayWithOneShot()
+    {
+        Host.Reset();
+        var shell = new GameObject("Shell", typeof(Rigidbody), typeof(AudioSource)).AddComponent<PlayerBullet_T>();
+        shell.shotSpeed = 100f;
+        shell.Fair2_time = 1f;
+        shell.BulletDestroy = 2f;
+        shell.cannon2 = Host.Asset<AudioClip>("cannon2");
+
+        Host.Run(1.5f);
+
+        Assert.True(shell.GetComponent<Rigidbody>().velocity.z > 0f);
+        Assert.Single(Host.Sounds, "cannon2");
+        Assert.Empty(Host.Errors);
+    }
+
     // A B shell bursts 2 s after firing: it becomes a "Shell" with a blast-sized box, and goes 1.5
     // s later; the level-3 one bursts at once when a shell hits it. Either bursts once.
     [Theory]
