@@ -25,7 +25,7 @@ public class Bullet_Pool : MonoBehaviour {
 
     void Start()
     {
-        // The spawn pose is captured once here and refreshed only when a new shell has to be made.
+        // The spawn pose is captured here; getBullet takes Shott's pose anew for each shell.
         originalPos = Shott.transform.position;
         originalRotation = Shott.transform.rotation;
         pooledGameObjects = new List<GameObject>();
@@ -37,10 +37,9 @@ public class Bullet_Pool : MonoBehaviour {
         {
             if (!obj.activeInHierarchy)
             {
-                // Reused shells appear at the last recorded pose, which may lag behind where Shott
-                // now is.
-                obj.transform.position = originalPos;
-                obj.transform.rotation = originalRotation;
+                // Reused shells appear where Shott now is, as new ones do.
+                obj.transform.position = Shott.transform.position;
+                obj.transform.rotation = Shott.transform.rotation;
                 obj.SetActive(true);
                 return obj;
             }

@@ -99,6 +99,11 @@ public class SampleTests
         Assert.Same(first, pool.getBullet());
         Assert.True(first.activeSelf);
         Assert.Equal(new Vector3(1f, 2f, 3f), first.transform.position);
+        // After the muzzle moves, a reused shell leaves from where it now is.
+        pool.Shott.transform.position = new Vector3(4f, 5f, 6f);
+        pool.releaseBullet(second);
+        Assert.Same(second, pool.getBullet());
+        Assert.Equal(new Vector3(4f, 5f, 6f), second.transform.position);
     }
 
     [Theory]
