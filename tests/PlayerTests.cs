@@ -387,8 +387,25 @@ public class PlayerTests
         Assert.Empty(Host.Errors);
     }
 
+    [Fact]
+    public void TShellFliesAfterItsDelayWithOneShot()
+    {
+        Host.Reset();
+        var shell = new GameObject("Shell", typeof(Rigidbody), typeof(AudioSource)).AddComponent<PlayerBullet_T>();
+        shell.shotSpeed = 100f;
+        shell.Fair2_time = 1f;
+        shell.BulletDestroy = 2f;
+        shell.cannon2 = Host.Asset<AudioClip>("cannon2");
+
+        Host.Run(1.5f);
+
+        Assert.True(shell.GetComponent<Rigidbody>().velocity.z > 0f);
+        Assert.Single(Host.Sounds, "cannon2");
+        Assert.Empty(Host.Errors);
+    }
+
     // A B shell bursts 2 s after firing: it becomes a "Shell" with a blast-sized box, and goes 1.5
-    // s later; the level-3 one bursts at once when a shell hits it.
+    // s later; the level-3 one bursts at once when a shell hits it. Either bursts once.
     [Theory]
     [InlineData(typeof(Shell_B), false)]
     [InlineData(typeof(Shell_B_L3), true)]
@@ -404,15 +421,18 @@ public class PlayerTests
         EnemyTests.Wire(s, "Bomber_size", 8f);
         EnemyTests.Wire(s, "objectHP", 1);
         EnemyTests.Wire(s, "effectPrefab", Host.Asset<GameObject>("Blast"));
+        EnemyTests.Wire(s, "kaze", Host.Asset<AudioClip>("kaze"));
         Host.Frame();
 
-        if (hit) Host.Collide(shell, new GameObject("EnemyShell") { tag = "EnemyShell" });
+        if (hit) { Host.Run(1f); Host.Collide(shell, new GameObject("EnemyShell") { tag = "EnemyShell" }); }
         else Host.Run(2.05f);
 
         Assert.Equal("Shell", shell.tag);
         Assert.Equal(8f, shell.GetComponent<BoxCollider>().size.x);
+        Host.Collide(shell, new GameObject("Rock"));
         Host.Run(1.6f);
         Assert.True(shell == null);
+        Assert.Single(Host.Sounds, "kaze");
     }
 
     [Fact]
@@ -474,6 +494,13 @@ public class PlayerTests
         Assert.False(lance.activeSelf);
         Assert.Equal("Player", player.tag);
         Assert.Equal(30f, tank.maxSpeed);
+
+        // The next lock-on counts down from the start again.
+        Host.Trigger(radar, enemy);
+        Host.Run(0.3f);
+        Host.Trigger(radar, enemy, Contact.Exit);
+        Host.Trigger(radar, enemy);
+        Assert.False(lance.activeSelf);
         Assert.Empty(Host.Errors);
     }
 
