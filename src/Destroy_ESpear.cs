@@ -59,7 +59,8 @@ public class Destroy_ESpear : MonoBehaviour
             //効果音を鳴らす
             Source.PlayOneShot(kan);
 
-            // At zero HP each further hit in the 1 s before removal plays the blast again.
+            // Only the hit that brings HP to zero plays the blast; further hits in the 1 s before
+            // removal do not.
             if (objectHP > 0)
             {
                 //爆発エフェクトを付与して2秒で消滅
@@ -68,7 +69,7 @@ public class Destroy_ESpear : MonoBehaviour
 
             }
 
-            else
+            else if (objectHP == 0)
             {
                 //爆発エフェクトを付与して2秒で消滅
                 GameObject effect = Instantiate(effectPrefab2, transform.position, Quaternion.identity);
@@ -110,7 +111,7 @@ public class Destroy_ESpear : MonoBehaviour
 
                 }
 
-                else
+                else if (objectHP == 0)
                 {
                     //爆発エフェクトを付与して2秒で消滅
                     GameObject effect = Instantiate(effectPrefab2, transform.position, Quaternion.identity);
@@ -147,7 +148,7 @@ public class Destroy_ESpear : MonoBehaviour
 
                 }
 
-                else
+                else if (objectHP == 0)
                 {
                     //爆発エフェクトを付与して2秒で消滅
                     GameObject effect = Instantiate(effectPrefab2, transform.position, Quaternion.identity);
@@ -182,7 +183,7 @@ public class Destroy_ESpear : MonoBehaviour
 
                 }
 
-                else
+                else if (objectHP == 0)
                 {
                     //爆発エフェクトを付与して2秒で消滅
                     GameObject effect = Instantiate(effectPrefab2, transform.position, Quaternion.identity);
