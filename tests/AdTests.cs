@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// J22: the ads.
+// The ads.
 public class AdTests
 {
     const string Unit = "ca-app-pub-0000000000000000/0000000000";

@@ -8,7 +8,7 @@ using UnityEngine.UI;
 using UnityStandardAssets.ImageEffects;
 using Xunit;
 
-// J14: the boss and the stage clear.
+// The boss and the stage clear.
 public class BossTests
 {
     /// <summary>Wires a script as its scene does: the named fields it has (private serialized ones

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using UnityStandardAssets.ImageEffects;
 using Xunit;
 
-// J19: the cameras and the radar overlay.
+// The cameras and the radar overlay.
 public class CameraTests
 {
     static GameObject At(string name, Vector3 position, params System.Type[] components)

@@ -6,7 +6,7 @@ using UnityStandardAssets.CrossPlatformInput;
 using UnityStandardAssets.ImageEffects;
 using Xunit;
 
-// J11: the player's damage and death.
+// The player's damage and death.
 public class DeathTests
 {
     /// <summary>A normal stage's player: with tank, its PlayerController builds the tank and the aim

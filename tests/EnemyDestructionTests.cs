@@ -11,7 +11,7 @@ public class KillCounter : MonoBehaviour
     void EnemyDeadMessage() { kills++; }
 }
 
-// J13: enemy destruction.
+// Enemy destruction.
 public class EnemyDestructionTests
 {
     static readonly string[] Parts = { "TankBody", "TurretBody", "Gun" };

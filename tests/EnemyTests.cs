@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.AI;
 using Xunit;
 
-// J12: enemies chase, aim, fire and appear on their triggers.
+// Enemies chase, aim, fire and appear on their triggers.
 public class EnemyTests
 {
     /// <summary>Sets a script's public field as the scene would; a field the script lacks is skipped.</summary>

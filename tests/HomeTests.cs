@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// J2: HOME.
+// HOME.
 public class HomeTests
 {
     static Home Open(int? clears)

@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// J1: the boot loading screen.
+// The boot loading screen.
 public class LoadingTests
 {
     [Fact]

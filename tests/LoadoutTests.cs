@@ -7,7 +7,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// J6 and J7: the loadout screens PLANS and PLANS_VS, and the way from the stage selects to a stage.
+// The loadout screens PLANS and PLANS_VS, and the way from the stage selects to a stage.
 public class LoadoutTests
 {
     static GameObject Go(string name, bool active = true)

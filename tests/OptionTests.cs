@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// J5: the options screen.
+// The options screen.
 public class OptionTests
 {
     /// <summary>OPTION: Option with its texts and the game's audio mixer.</summary>

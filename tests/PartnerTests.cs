@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.AI;
 using Xunit;
 
-// J17: the partner tank.
+// The partner tank.
 public class PartnerTests
 {
     static GameObject Make(string name, GameObject parent = null, string tag = "Untagged", float x = 0f, float z = 0f)

@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using UnityStandardAssets.ImageEffects;
 using Xunit;
 
-// J16: the pause and clear menu of the extra stages.
+// The pause and clear menu of the extra stages.
 public class PauseTests
 {
     /// <summary>An extra stage: PAUSE_EX with its buttons, pause image and interstitial, and the

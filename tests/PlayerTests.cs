@@ -7,7 +7,7 @@ using UnityEngine.UI;
 using UnityStandardAssets.CrossPlatformInput;
 using Xunit;
 
-// J8, J9, J10 and J23: the player's tank, its shooting and charge, and the app's version.
+// The player's tank, its shooting and charge, and the app's version.
 public class PlayerTests
 {
     static TouchPad movePad, aimPad;
@@ -227,7 +227,7 @@ public class PlayerTests
         return times;
     }
 
-    // J9: Fire on the aim pad shoots no faster than the interval; the turret (Follow_1P) jumps
+    // Fire on the aim pad shoots no faster than the interval; the turret (Follow_1P) jumps
     // back behind the player at each shot and returns to its offset, height too, 0.2 s later.
     [Theory]
     [InlineData(typeof(PlayerController))]
@@ -447,7 +447,7 @@ public class PlayerTests
         Assert.Equal("PlayerShell", target.tag);
     }
 
-    // J10: an enemy kept in the radar for timeOut arms the charge; re-entering it with Fire held
+    // An enemy kept in the radar for timeOut arms the charge; re-entering it with Fire held
     // rams the player at it with the lance out, and some seconds after it leaves all is restored.
     [Theory]
     [InlineData(typeof(PlayerChase_C_P), 3f)]
@@ -504,7 +504,7 @@ public class PlayerTests
         Assert.Empty(Host.Errors);
     }
 
-    // J23: the app's version, read from the phone.
+    // The app's version, read from the phone.
     [Fact]
     public void VersionIsReadFromThePhone()
     {

@@ -4,7 +4,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-// J20: stage props and hazards.
+// Stage props and hazards.
 public class PropTests
 {
     // A prop as a stage holds it: its object with the components it needs and the script, whose

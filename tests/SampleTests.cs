@@ -6,7 +6,7 @@ using TMPro.Examples;
 using UnityEngine;
 using Xunit;
 
-// J24: the samples.
+// The samples.
 public class SampleTests
 {
     class Logged : State<List<string>>

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.Rendering;
 using Xunit;
 
-// J21: sound and effects (BGMSound is tested with HOME).
+// Sound and effects (BGMSound is tested with HOME).
 public class SoundTests
 {
     [Fact]

@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// J3 and J4: the stage select screens, Title and Title_EX.
+// The stage select screens, Title and Title_EX.
 public class StageSelectTests
 {
     /// <summary>Saved data: the clear count, the level of the last visit and the same high score

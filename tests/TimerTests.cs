@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using UnityStandardAssets.ImageEffects;
 using Xunit;
 
-// J15: the timer stages.
+// The timer stages.
 public class TimerTests
 {
     /// <summary>A stage's timer: its label, minute:seconds as set in the inspector, the light's

@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// J18: the VS match.
+// The VS match.
 public class VSTests
 {
     class Match
