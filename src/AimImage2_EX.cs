@@ -21,10 +21,10 @@ public class AimImage2_EX : MonoBehaviour
 		{
 		// Reads the muzzle and turret from PlayerController_EX every frame, so changes in them are
 		// followed.
-		PlayerController_EX A = Player.gameObject.GetComponent<PlayerController_EX>();
-		Muzzle = A.muzzle;
-		turret = A.Turret_Body.transform;
-		TankBody = A.Tank_Body.transform;
+		PlayerController_EX playerController = Player.gameObject.GetComponent<PlayerController_EX>();
+		Muzzle = playerController.muzzle;
+		turret = playerController.Turret_Body.transform;
+		TankBody = playerController.Tank_Body.transform;
 
 			Ray ray2 = new Ray(Muzzle.position, turret.forward);
 			Debug.DrawLine(Muzzle.position, turret.forward * 100, Color.green);
