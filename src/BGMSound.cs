@@ -22,7 +22,7 @@ public class BGMSound : MonoBehaviour
     }
 
     // シーン名でメッセージを取ってくる
-    static void OnSceneUnloaded(Scene PLANS)
+    static void OnSceneUnloaded(Scene unloadedScene)
     {
         // Tests the scene active after the unload, not the unloaded one; the music goes 0.1 s
         // later.
