@@ -328,15 +328,15 @@ public class ChaseCamera_XZ : MonoBehaviour
         {
             // After boss death the camera glides over the boss at a fixed height, but only once
             // BOSS_live is cleared.
-            float offset_x = BOSS.transform.position.x;
-            float offset_z = BOSS.transform.position.z;
-            float target_x = transform.position.x;
-            float target_z = transform.position.z;
-            float target_y = transform.position.y;
+            float target_x = BOSS.transform.position.x;
+            float target_z = BOSS.transform.position.z;
+            float offset_x = transform.position.x;
+            float offset_z = transform.position.z;
+            float offset_y = transform.position.y;
 
-            target_z = Mathf.SmoothDamp(target_z, offset_z, ref yVelocity, smoothTime);
-            target_x = Mathf.SmoothDamp(target_x, offset_x, ref yVelocity, smoothTime);
-            transform.position = new Vector3(target_x, target_y, target_z);
+            offset_z = Mathf.SmoothDamp(offset_z, target_z, ref yVelocity, smoothTime);
+            offset_x = Mathf.SmoothDamp(offset_x, target_x, ref yVelocity, smoothTime);
+            transform.position = new Vector3(offset_x, offset_y, offset_z);
         }
 
 
