@@ -154,12 +154,12 @@ public class PlayerController_EX : MonoBehaviour
 
     void UpdateTurret()
     {
-        bool flag = TouchpadScript.Fire;
+        bool fire = TouchpadScript.Fire;
 
         float x = CrossPlatformInputManager.GetAxis("Mouse X");
         float z = CrossPlatformInputManager.GetAxis("Mouse Y");
-        Vector3 vector1 = new Vector3(x, z, 0);
-        Vector3 vector2 = new Vector3(x, 0, z);
+        Vector3 target = new Vector3(x, z, 0);
+        Vector3 forward = new Vector3(x, 0, z);
         float dX = center.x;
         float dY = center.y;
 
@@ -172,11 +172,11 @@ public class PlayerController_EX : MonoBehaviour
                 // snaps back to that saved rotation.
                 toRotation = turret.rotation;
 
-                Quaternion toRotation1 = Quaternion.LookRotation(vector2);
+                Quaternion turnRotation = Quaternion.LookRotation(forward);
 
                 // maxAngularVelocity*deltaTime is usually above 1 here (360*0.016≈5.8), so Slerp
                 // clamps it and the turret snaps at once.
-                turret.rotation = Quaternion.Slerp(turret.rotation, toRotation1, maxAngularVelocity * Time.deltaTime);
+                turret.rotation = Quaternion.Slerp(turret.rotation, turnRotation, maxAngularVelocity * Time.deltaTime);
             }
         }
 
@@ -197,9 +197,9 @@ public class PlayerController_EX : MonoBehaviour
             float h = CrossPlatformInputManager.GetAxisRaw("Horizontal");
             float v = CrossPlatformInputManager.GetAxisRaw("Vertical");
 
-            TouchPad t1 = MoveTouchpad.GetComponent<TouchPad>();
+            TouchPad MoveTP = MoveTouchpad.GetComponent<TouchPad>();
 
-            if (t1.m_Dragging)
+            if (MoveTP.m_Dragging)
             {
 
                 // With h over 15 the input is dropped entirely; the 6 clamp below only affects
@@ -224,7 +224,7 @@ public class PlayerController_EX : MonoBehaviour
                     v = 6;
                 }
 
-                Vector3 vector = new Vector3(h, 0, v);
+                Vector3 movement = new Vector3(h, 0, v);
 
                 // Magnitude squared ≤ 12 (about 3.46) counts as a gentle push with a directional
                 // buzz; above 12 the run coroutine plays.
@@ -255,7 +255,7 @@ public class PlayerController_EX : MonoBehaviour
                     IEnumerator Coroutine1 = MoveCoroutine5();
                     StartCoroutine(Coroutine1);
                 }
-                GetComponent<Rigidbody>().AddForce(vector * force);
+                GetComponent<Rigidbody>().AddForce(movement * force);
                 // Speed is capped at maxSpeed after the force is applied, each physics step.
                 GetComponent<Rigidbody>().velocity = Vector3.ClampMagnitude(GetComponent<Rigidbody>().velocity, maxSpeed);
 
@@ -263,8 +263,8 @@ public class PlayerController_EX : MonoBehaviour
             }
             else
             {
-                Vector3 vector = new Vector3(0, 0, 0);
-                GetComponent<Rigidbody>().AddForce(vector * force);
+                Vector3 movement = new Vector3(0, 0, 0);
+                GetComponent<Rigidbody>().AddForce(movement * force);
                 GetComponent<Rigidbody>().velocity = Vector3.ClampMagnitude(GetComponent<Rigidbody>().velocity,maxSpeed);
             }
 
