@@ -31,9 +31,9 @@ public class PlayerHealth_VS2 : MonoBehaviour
         WinLabel2.SetActive(false);
         // Turret and tank body come from the controller on Player2_VS and override inspector
         // values. Gun keeps its inspector assignment.
-        PlayerController_VS2 TankBody2 = Player2_VS.GetComponent<PlayerController_VS2>();
-        TurretBody = TankBody2.Turret_Body_VS2;
-        TankBody = TankBody2.Tank_Body_VS2;
+        PlayerController_VS2 controller = Player2_VS.GetComponent<PlayerController_VS2>();
+        TurretBody = controller.Turret_Body_VS2;
+        TankBody = controller.Tank_Body_VS2;
     }
 
 

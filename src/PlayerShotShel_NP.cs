@@ -36,8 +36,8 @@ public class PlayerShotShel_NP : MonoBehaviour
         {
             this.bulletPrefab = N_Shell1;
         }
-        PlayerController_NP TankBody1 = Player1_NP.GetComponent<PlayerController_NP>();
-        this.muzzle = TankBody1.muzzle;
+        PlayerController_NP controller = Player1_NP.GetComponent<PlayerController_NP>();
+        this.muzzle = controller.muzzle;
     }
 
     void Update()
@@ -45,8 +45,8 @@ public class PlayerShotShel_NP : MonoBehaviour
         // The strict comparison needs more than attackInterval to pass since the last shot.
         if (Input.GetKey(KeyCode.Return) && Time.time > lastAttackTime + attackInterval)
         {
-            GameObject obj = Instantiate(bulletPrefab, muzzle.position, muzzle.rotation);
-            Rigidbody rid = obj.GetComponent<Rigidbody>();
+            GameObject bullet = Instantiate(bulletPrefab, muzzle.position, muzzle.rotation);
+            Rigidbody rid = bullet.GetComponent<Rigidbody>();
             rid.AddForce(muzzle.forward * shotSpeed);
 
             // 最終攻撃時間を更新する

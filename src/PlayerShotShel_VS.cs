@@ -48,16 +48,16 @@ public class PlayerShotShel_VS : MonoBehaviour
             }
         }
 
-        PlayerController_VS TankBody1 = Player1_VS.GetComponent<PlayerController_VS>();
-        this.muzzle = TankBody1.muzzle;
+        PlayerController_VS controller = Player1_VS.GetComponent<PlayerController_VS>();
+        this.muzzle = controller.muzzle;
     }
 
     void Update()
     {
         if (Input.GetKey(KeyCode.Return) && Time.time > lastAttackTime + attackInterval)
         {
-            GameObject obj = Instantiate(bulletPrefab, muzzle.position, muzzle.rotation);
-            Rigidbody rid = obj.GetComponent<Rigidbody>();
+            GameObject bullet = Instantiate(bulletPrefab, muzzle.position, muzzle.rotation);
+            Rigidbody rid = bullet.GetComponent<Rigidbody>();
             rid.AddForce(muzzle.forward * shotSpeed);
 
             // 最終攻撃時間を更新する

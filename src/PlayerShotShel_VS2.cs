@@ -48,8 +48,8 @@ public class PlayerShotShel_VS2 : MonoBehaviour
             }
         }
         
-        PlayerController_VS2 TankBody1 = Player2_VS.GetComponent<PlayerController_VS2>();
-        this.muzzle = TankBody1.muzzle;
+        PlayerController_VS2 controller = Player2_VS.GetComponent<PlayerController_VS2>();
+        this.muzzle = controller.muzzle;
     }
 
     void Update()
@@ -57,8 +57,8 @@ public class PlayerShotShel_VS2 : MonoBehaviour
         // Space here and Return for player one let both players share one keyboard.
         if (Input.GetKey(KeyCode.Space) && Time.time > lastAttackTime + attackInterval)
         {
-            GameObject obj = Instantiate(bulletPrefab, muzzle.position, muzzle.rotation);
-            Rigidbody rid = obj.GetComponent<Rigidbody>();
+            GameObject bullet = Instantiate(bulletPrefab, muzzle.position, muzzle.rotation);
+            Rigidbody rid = bullet.GetComponent<Rigidbody>();
             rid.AddForce(muzzle.forward * shotSpeed);
 
             // 最終攻撃時間を更新する
