@@ -51,12 +51,12 @@ public class Score_D : MonoBehaviour {
 	void BOSSDeadMessage (int Comboscore) {
 		ScoreLabel.SetActive(true);
 		HighScoreLabel.SetActive(true);
-		PlayerHealth A = Player.gameObject.GetComponent<PlayerHealth>(); // PlayerHealthのスクリプトにアクセス
-		int hp = A.life;
+		PlayerHealth playerHealth = Player.gameObject.GetComponent<PlayerHealth>(); // PlayerHealthのスクリプトにアクセス
+		int hp = playerHealth.life;
 		// Stage 5 reads its time from Timer_Light_nightfall, and other stages read it from Timer.
 		if (StageNo == 5) {
-		Timer_Light_nightfall C = Timer.gameObject.GetComponent<Timer_Light_nightfall>();
-			TotalTime = (int)C.totalTime;
+		Timer_Light_nightfall timer = Timer.gameObject.GetComponent<Timer_Light_nightfall>();
+			TotalTime = (int)timer.totalTime;
 			if (CLEARNo <= 4) {
 				ShellText.text = "D_Shell increases!";
 			Source.PlayOneShot (pon);
@@ -64,8 +64,8 @@ public class Score_D : MonoBehaviour {
 				Panel_Pa.SetActive (true);
 			}}
 		else {
-			Timer D = Timer.gameObject.GetComponent<Timer>();
-			TotalTime = (int)D.totalTime;
+			Timer timer = Timer.gameObject.GetComponent<Timer>();
+			TotalTime = (int)timer.totalTime;
 			}
 		// Score is remaining life times remaining time plus combo, e.g. 3 * 120 + 0 = 360.
 		score = hp * TotalTime + Comboscore;
