@@ -147,8 +147,8 @@ public class PlayerHealth_EX : MonoBehaviour
     public void OnReturnStageSelectButtonClicked()
     {
         Time.timeScale = 1f;
-        int X = UnityEngine.Random.Range(0, 2);
-        if (X == 1)
+        int rd = UnityEngine.Random.Range(0, 2);
+        if (rd == 1)
         {
             InterstitialAd.SendMessage("DeadMessage");
         }
@@ -159,8 +159,8 @@ public class PlayerHealth_EX : MonoBehaviour
     public void OnRestartButtonClicked()
     {
         Time.timeScale = 1f;
-        int X = UnityEngine.Random.Range(0, 2);
-        if (X == 1)
+        int rd = UnityEngine.Random.Range(0, 2);
+        if (rd == 1)
         {
             InterstitialAd.SendMessage("DeadMessage");
         }
