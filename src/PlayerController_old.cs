@@ -177,10 +177,10 @@ public class PlayerController_old : MonoBehaviour
 
     void FixedUpdate()
     {
-        var controller = Player.GetComponent<PlayerHealth>();
+        var playerHealth = Player.GetComponent<PlayerHealth>();
 
         // No force is applied while the player is taking damage.
-        if (controller.Damage == false)
+        if (playerHealth.Damage == false)
         {
             float x = CrossPlatformInputManager.GetAxisRaw("Horizontal");
             float z = CrossPlatformInputManager.GetAxisRaw("Vertical");
