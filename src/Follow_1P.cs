@@ -43,7 +43,7 @@ public class Follow_1P : MonoBehaviour{
     void LateUpdate(){
         GameObject myTouchpad = TurnAndLookTouchpad;
         TouchPad myTouchpadScript = myTouchpad.GetComponent<TouchPad>();
-        bool myBool = myTouchpadScript.Fire;
+        bool fire = myTouchpadScript.Fire;
 
         if (Turret_EX == false){
             PlayerController myPlayerControllerScript = Player1.GetComponent<PlayerController>();
@@ -56,7 +56,7 @@ public class Follow_1P : MonoBehaviour{
 
         // The interval stops repeated jumps while Fire stays held; attackInterval comes from the
         // shell script after the 0.5 s delay.
-        if (myBool == true && Time.time > lastAttackTime + attackInterval){//撃った瞬間だけ弾の位置の後方にカメラを設置
+        if (fire == true && Time.time > lastAttackTime + attackInterval){//撃った瞬間だけ弾の位置の後方にカメラを設置
             offset = muzzle.position - Player1.transform.position;
             float x_size = offset.x * -offset_Size;
             // With offset_Size 0.02, a muzzle 10 units ahead in z puts the camera 0.2 units behind

@@ -7,12 +7,12 @@ using UnityEngine;
 public class MaterialChangeTester : MonoBehaviour
 {
 
-    private Renderer m_materialcolor;
+    private Renderer m_renderer;
     public GameObject myCube;
 
     void Start()
     {
-        m_materialcolor = GetComponent<Renderer>();
+        m_renderer = GetComponent<Renderer>();
 
 
         // "Player1"という名前のゲームオブジェクトを取得
