@@ -61,7 +61,7 @@ public class ChaseCamera_XZ_VS : MonoBehaviour
             }
             //奥矢印以前にカメラがある
 
-            else if (offset_O.x < offset.x)
+            else if (offset_O.x < offset.x - 0.01f)
             {
                 offset.x = Mathf.SmoothDamp(offset.x, offset_O.x, ref yVelocity, smoothTime);
             }
@@ -83,14 +83,14 @@ public class ChaseCamera_XZ_VS : MonoBehaviour
 
 
 
-            else if (offset_O.x > offset.x)
+            else if (offset_O.x > offset.x + 0.01f)
             {
                 offset.x = Mathf.SmoothDamp(offset.x, offset_O.x, ref yVelocity, smoothTime);
             }
             else
             {
-                // With no steep angle and no x drift left, z eases back to the starting offset
-                // (x is there already and y never changes).
+                // With no steep angle and x within 0.01 of its base (its ease never lands exactly
+                // there), z eases back to the starting offset; y never changes.
                 offset.z = Mathf.SmoothDamp(offset.z, offset_O.z, ref zVelocity, smoothTime);
             }
         }
@@ -114,7 +114,7 @@ public class ChaseCamera_XZ_VS : MonoBehaviour
         }
         //奥矢印以前にカメラがある
 
-        else if (offset_O.x < offset.x)
+        else if (offset_O.x < offset.x - 0.01f)
         {
             offset.x = Mathf.SmoothDamp(offset.x, offset_O.x, ref yVelocity, smoothTime);
         }
@@ -136,7 +136,7 @@ public class ChaseCamera_XZ_VS : MonoBehaviour
         }
         //奥矢印以前にカメラがある
 
-        else if (offset_O.x > offset.x)
+        else if (offset_O.x > offset.x + 0.01f)
         {
             offset.x = Mathf.SmoothDamp(offset.x, offset_O.x, ref yVelocity, smoothTime);
         }

@@ -58,7 +58,7 @@ public class ChaseCamera_XZ_VS2 : MonoBehaviour
         }
         //奥矢印以前にカメラがある
 
-        else if (offset_O.x > offset.x)
+        else if (offset_O.x > offset.x + 0.01f)
         {
             offset.x = Mathf.SmoothDamp(offset.x, offset_O.x, ref yVelocity, smoothTime);
         }
@@ -80,7 +80,7 @@ public class ChaseCamera_XZ_VS2 : MonoBehaviour
 
 
 
-        else if (offset_O.x < offset.x)
+        else if (offset_O.x < offset.x - 0.01f)
         {
             offset.x = Mathf.SmoothDamp(offset.x, offset_O.x, ref yVelocity, smoothTime);
         }
@@ -109,7 +109,7 @@ public class ChaseCamera_XZ_VS2 : MonoBehaviour
         }
         //奥矢印以前にカメラがある
 
-        else if (offset_O.x > offset.x)
+        else if (offset_O.x > offset.x + 0.01f)
         {
             offset.x = Mathf.SmoothDamp(offset.x, offset_O.x, ref yVelocity, smoothTime);
         }
@@ -131,7 +131,7 @@ public class ChaseCamera_XZ_VS2 : MonoBehaviour
         }
         //奥矢印以前にカメラがある
 
-        else if (offset_O.x < offset.x)
+        else if (offset_O.x < offset.x - 0.01f)
         {
             offset.x = Mathf.SmoothDamp(offset.x, offset_O.x, ref yVelocity, smoothTime);
         }

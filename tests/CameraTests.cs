@@ -161,8 +161,12 @@ public class CameraTests
         Assert.Empty(Host.Errors);
     }
 
-    [Fact]
-    public void VsCamerasShiftFromTheirBaseOffsetsWhenTheOtherPlayerIsSteeplyAsideOrBehind()
+    // Aside, ahead, behind and ahead again: each camera ends at its base offset, also with a base x of
+    // 0, which its ease back from the side shift never lands on exactly.
+    [Theory]
+    [InlineData(10f)]
+    [InlineData(0f)]
+    public void VsCamerasShiftFromTheirBaseOffsetsWhenTheOtherPlayerIsSteeplyAsideOrBehind(float baseX)
     {
         Host.Reset();
         GameObject p1 = null, p2 = null, cam1 = null, cam2 = null;
@@ -170,21 +174,28 @@ public class CameraTests
         {
             p1 = At("Player1", Vector3.zero);
             p2 = At("Player2", new Vector3(0f, 0f, 100f));
-            cam1 = At("Camera1", new Vector3(10f, 30f, -40f), typeof(Camera), typeof(ChaseCamera_XZ_VS));
-            cam2 = At("Camera2", new Vector3(10f, 30f, 140f), typeof(Camera), typeof(ChaseCamera_XZ_VS2));
+            cam1 = At("Camera1", new Vector3(baseX, 30f, -40f), typeof(Camera), typeof(ChaseCamera_XZ_VS));
+            cam2 = At("Camera2", new Vector3(baseX, 30f, 140f), typeof(Camera), typeof(ChaseCamera_XZ_VS2));
             cam1.GetComponent<ChaseCamera_XZ_VS>().Player1 = cam2.GetComponent<ChaseCamera_XZ_VS2>().Player1 = p1;
             cam1.GetComponent<ChaseCamera_XZ_VS>().Player2 = cam2.GetComponent<ChaseCamera_XZ_VS2>().Player2 = p2;
         });
         Host.Frame();
         p2.transform.position = new Vector3(100f, 0f, 20f);
         Host.Run(10f);
-        Assert.Equal(10f + 20f, cam1.transform.position.x, 1);
-        Assert.Equal(100f + 10f - 20f, cam2.transform.position.x, 1);
+        Assert.Equal(baseX + 20f, cam1.transform.position.x, 1);
+        Assert.Equal(100f + baseX - 20f, cam2.transform.position.x, 1);
 
+        p2.transform.position = new Vector3(0f, 0f, 100f);
+        Host.Run(20f);
         p2.transform.position = new Vector3(0f, 0f, -60f);
         Host.Run(10f);
         Assert.Equal(-40f - 70f, cam1.transform.position.z, 1);
         Assert.Equal(-60f + 40f + 70f, cam2.transform.position.z, 1);
+
+        p2.transform.position = new Vector3(0f, 0f, 100f);
+        Host.Run(20f);
+        Assert.InRange(Vector3.Distance(new Vector3(baseX, 30f, -40f), cam1.transform.position), 0f, 0.05f);
+        Assert.InRange(Vector3.Distance(new Vector3(baseX, 30f, 140f), cam2.transform.position), 0f, 0.05f);
     }
 
     // Back from the pull-back to a layout that is not steep, ahead or just behind, or steep behind,
